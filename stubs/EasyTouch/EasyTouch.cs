@@ -1,0 +1,42 @@
+// Stand-in for EasyTouch 3's gesture events; the host raises them in place of a touch screen.
+public class EasyTouch
+{
+	public enum SwipeType { None, Left, Right, Up, Down, Other }
+
+	public delegate void SwipeHandler(Gesture gesture);
+	public delegate void SimpleTapHandler(Gesture gesture);
+	public delegate void DoubleTapHandler(Gesture gesture);
+	public delegate void LongTapHandler(Gesture gesture);
+	public delegate void TouchDownHandler(Gesture gesture);
+
+	public static event SwipeHandler On_Swipe;
+	public static event SimpleTapHandler On_SimpleTap;
+	public static event DoubleTapHandler On_DoubleTap;
+	public static event LongTapHandler On_LongTap;
+	public static event TouchDownHandler On_TouchDown;
+
+	public static void RaiseSwipe(SwipeType swipe)
+	{
+		if (On_Swipe != null) On_Swipe(new Gesture { swipe = swipe });
+	}
+
+	public static void RaiseSimpleTap()
+	{
+		if (On_SimpleTap != null) On_SimpleTap(new Gesture());
+	}
+
+	public static void RaiseDoubleTap()
+	{
+		if (On_DoubleTap != null) On_DoubleTap(new Gesture());
+	}
+
+	public static void RaiseLongTap()
+	{
+		if (On_LongTap != null) On_LongTap(new Gesture());
+	}
+
+	public static void RaiseTouchDown()
+	{
+		if (On_TouchDown != null) On_TouchDown(new Gesture());
+	}
+}

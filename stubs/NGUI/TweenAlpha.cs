@@ -1,0 +1,26 @@
+// Stand-in for NGUI 2.x's TweenAlpha: fades the alpha of the widget on its object.
+using UnityEngine;
+
+public class TweenAlpha : UITweener
+{
+	public float from = 1f;
+	public float to = 1f;
+
+	float mAlpha = 1f;
+
+	public float alpha
+	{
+		get { return mAlpha; }
+		set
+		{
+			mAlpha = value;
+			UIWidget widget = GetComponent<UIWidget>();
+			if (widget != null) widget.color.a = value;
+		}
+	}
+
+	protected override void OnUpdate(float factor, bool isFinished)
+	{
+		alpha = Mathf.Lerp(from, to, factor);
+	}
+}

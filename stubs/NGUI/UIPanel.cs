@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIPanel: marks a panel root; it draws nothing.
+using UnityEngine;
+
+public class UIPanel : MonoBehaviour
+{
+}
