@@ -1,0 +1,51 @@
+using UnityEngine;
+using UnityEngine.SocialPlatforms.GameCenter;
+
+/// <summary>
+/// Game Center sign-in, achievements and the distance leaderboard. Everything but the sign-in
+/// does nothing until the local player is signed in.
+/// </summary>
+public static class iOSGameCenter
+{
+	// Not known from the code; named after the pattern of the in-app product ids.
+	private const string cLeaderboardId = "com.jalrira.rhinorushstampede.distance";
+
+	public static void Initialize()
+	{
+		Social.localUser.Authenticate(OnAuthenticated);
+	}
+
+	public static void ShowAchievements()
+	{
+		if (Social.localUser.authenticated)
+		{
+			Social.ShowAchievementsUI();
+		}
+	}
+
+	public static void ResetAllAchievements()
+	{
+		if (Social.localUser.authenticated)
+		{
+			GameCenterPlatform.ResetAllAchievements(OnResult);
+		}
+	}
+
+	public static void SubmitScore(int aDistance)
+	{
+		if (Social.localUser.authenticated)
+		{
+			Social.ReportScore(aDistance, cLeaderboardId, OnResult);
+		}
+	}
+
+	private static void OnAuthenticated(bool aSuccess)
+	{
+		Debug.Log("Game Center: " + (aSuccess ? "signed in" : "not signed in"));
+	}
+
+	private static void OnResult(bool aSuccess)
+	{
+		Debug.Log("Game Center: request " + (aSuccess ? "done" : "failed"));
+	}
+}
