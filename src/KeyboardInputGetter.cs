@@ -1,0 +1,67 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// PC input: each configured action reads 1 while its key is held. The on-screen left button is jump
+/// and the right one dash ("Action"); switched controls swap jump and dash on keys and buttons alike.
+/// </summary>
+public class KeyboardInputGetter : InputGetter {
+
+	Dictionary<string, string> pKeys;
+	Dictionary<string, float> pValues;
+	List<string> pActions;
+
+	public KeyboardInputGetter(Dictionary<string, DicEntry> anInputParameters) {
+		pKeys = new Dictionary<string, string>();
+		pValues = new Dictionary<string, float>();
+		foreach(KeyValuePair<string, DicEntry> pair in anInputParameters) {
+			// "Type" describes the getter itself and is not an action.
+			if(pair.Key == "Type") {
+				continue;
+			}
+			pKeys.Add(pair.Key, pair.Value.s);
+			pValues.Add(pair.Key, 0f);
+		}
+		pActions = new List<string>(pKeys.Keys);
+	}
+
+	string Switched(string anAction) {
+		if(!GameData.switchControls) {
+			return anAction;
+		}
+		if(anAction == "Jump") {
+			return "Action";
+		}
+		if(anAction == "Action") {
+			return "Jump";
+		}
+		return anAction;
+	}
+
+	public override void UpdateInput() {
+		foreach(string tAction in pActions) {
+			string tKeyAction = Switched(tAction);
+			bool tHeld = pKeys.ContainsKey(tKeyAction) && Input.GetKey(pKeys[tKeyAction]);
+			if(tAction == Switched("Jump") && Scripts.interfaceScript.leftButtonHeldHACK) {
+				tHeld = true;
+			}
+			if(tAction == Switched("Action") && Scripts.interfaceScript.rightButtonHeldHACK) {
+				tHeld = true;
+			}
+			pValues[tAction] = tHeld ? 1f : 0f;
+		}
+	}
+
+	public override float GetAction(string anAction) {
+		if(pValues.ContainsKey(anAction)) {
+			return pValues[anAction];
+		}
+		return 0f;
+	}
+
+	public override void Reset() {
+		foreach(string tAction in pActions) {
+			pValues[tAction] = 0f;
+		}
+	}
+}
