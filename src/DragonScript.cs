@@ -171,11 +171,11 @@ public class DragonScript : GenericPlayerScript
 
 	protected override void SwitchState()
 	{
-		// Once dying, only the move to DEATH is accepted; once dead, only NONE, so later input
+		// Once dying, only the move to DEATH is accepted; once dead, only IDLE, so later input
 		// cannot revive the sidekick.
 		if (pState == STATE.DIE && pNextState != STATE.DEATH)
 			return;
-		if (pState == STATE.DEATH && pNextState != STATE.NONE)
+		if (pState == STATE.DEATH && pNextState != STATE.IDLE)
 			return;
 
 		// Every transition stops the glide loop; the RUN case starts it again if no DragonGlide

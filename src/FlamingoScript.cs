@@ -195,10 +195,10 @@ public class FlamingoScript : GenericPlayerScript
 	{
 		if (pState == STATE.DIE && pNextState != STATE.DEATH)
 			return;
-		if (pState == STATE.DEATH && pNextState != STATE.NONE)
+		if (pState == STATE.DEATH && pNextState != STATE.IDLE)
 			return;
 
-		// Same gating as the dragon: dying moves only to DEATH and death moves only to NONE.
+		// Same gating as the dragon: dying moves only to DEATH and death moves only to IDLE.
 		pMaterial = MaterialState.NORMAL;
 		switch (pNextState)
 		{

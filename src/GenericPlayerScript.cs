@@ -54,7 +54,7 @@ public class GenericPlayerScript : MonoBehaviour {
 	protected float pConstRayCastDist;
 	protected RaycastHit pLastRayHit;
 
-	protected float[] pExtraTimer = new float[2];
+	protected float[] cDeathState = new float[2];
 	protected float[] pDeathCounter = new float[2];
 	protected float[] pWaitTimer = new float[2];
 	protected float pJumpForce = 11.0f;

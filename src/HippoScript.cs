@@ -200,12 +200,12 @@ public class HippoScript : GenericPlayerScript {
 
 	protected override void SwitchState()
 	{
-		// Once dying, only DEATH is accepted, and once dead only NONE, so late jumps or landings
+		// Once dying, only DEATH is accepted, and once dead only IDLE, so late jumps or landings
 		// cannot revive the sidekick.
 		if(pState == STATE.DIE && pNextState != STATE.DEATH){
 			return;
 		}
-		else if(pState == STATE.DEATH && pNextState != STATE.NONE){
+		else if(pState == STATE.DEATH && pNextState != STATE.IDLE){
 			return;
 		}
 

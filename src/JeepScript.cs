@@ -228,7 +228,7 @@ public class JeepScript : GenericPlayerScript {
 		if(pState == STATE.DIE && pNextState != STATE.DEATH){
 			return;
 		}
-		else if(pState == STATE.DEATH && pNextState != STATE.NONE){
+		else if(pState == STATE.DEATH && pNextState != STATE.IDLE){
 			return;
 		}
 
