@@ -20,9 +20,8 @@ public class InputManager {
 	}
 
 	/// <summary>
-	/// Jump goes to the player every frame it is held. Action goes on every frame it is held and once
-	/// more on the frame it is let go, since the sidekicks tell press, hold and release apart from the
-	/// previous and current flags.
+	/// Fills the player's input and the controller's current and previous flags, which the controller
+	/// passes on to the running player script.
 	/// </summary>
 	public void UpdateInput() {
 		pGetter.UpdateInput();
@@ -38,12 +37,6 @@ public class InputManager {
 		tPlayer.pUpdateJump = tJump > 0f;
 		tPlayer.pPrevAction = tPlayer.pUpdateAction;
 		tPlayer.pUpdateAction = tAction > 0f;
-
-		if(tPlayer.pUpdateJump) {
-			tPlayer.HandleInput("Jump");
-		}
-		if(tPlayer.pUpdateAction || tPlayer.pPrevAction) {
-			tPlayer.HandleInput("Action");
-		}
+		tPlayer.HandleInput();
 	}
 }

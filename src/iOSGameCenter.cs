@@ -31,6 +31,14 @@ public static class iOSGameCenter
 		}
 	}
 
+	public static void ReportAchievement(int aMedalId)
+	{
+		if (Social.localUser.authenticated)
+		{
+			Social.ReportProgress("medal" + aMedalId, 100.0, OnResult);
+		}
+	}
+
 	public static void SubmitScore(int aDistance)
 	{
 		if (Social.localUser.authenticated)

@@ -15,28 +15,35 @@ public class EasyTouch
 	public static event LongTapHandler On_LongTap;
 	public static event TouchDownHandler On_TouchDown;
 
+	static bool sEnabled = true;
+
+	public static void SetEnabled(bool enable)
+	{
+		sEnabled = enable;
+	}
+
 	public static void RaiseSwipe(SwipeType swipe)
 	{
-		if (On_Swipe != null) On_Swipe(new Gesture { swipe = swipe });
+		if (sEnabled && On_Swipe != null) On_Swipe(new Gesture { swipe = swipe });
 	}
 
 	public static void RaiseSimpleTap()
 	{
-		if (On_SimpleTap != null) On_SimpleTap(new Gesture());
+		if (sEnabled && On_SimpleTap != null) On_SimpleTap(new Gesture());
 	}
 
 	public static void RaiseDoubleTap()
 	{
-		if (On_DoubleTap != null) On_DoubleTap(new Gesture());
+		if (sEnabled && On_DoubleTap != null) On_DoubleTap(new Gesture());
 	}
 
 	public static void RaiseLongTap()
 	{
-		if (On_LongTap != null) On_LongTap(new Gesture());
+		if (sEnabled && On_LongTap != null) On_LongTap(new Gesture());
 	}
 
 	public static void RaiseTouchDown()
 	{
-		if (On_TouchDown != null) On_TouchDown(new Gesture());
+		if (sEnabled && On_TouchDown != null) On_TouchDown(new Gesture());
 	}
 }

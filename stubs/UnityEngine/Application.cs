@@ -241,6 +241,11 @@ namespace UnityEngine
 
 		public static void ShowAchievementsUI() { Engine.Print("Social: achievements unavailable (not signed in)"); }
 		public static void ShowLeaderboardUI() { Engine.Print("Social: leaderboards unavailable (not signed in)"); }
+		public static void ReportProgress(string achievement, double progress, Action<bool> callback)
+		{
+			Engine.Print("Social: progress " + progress + " for " + achievement + " not reported (not signed in)");
+			callback?.Invoke(false);
+		}
 		public static void ReportScore(long score, string board, Action<bool> callback)
 		{
 			Engine.Print("Social: score " + score + " for " + board + " not reported (not signed in)");
