@@ -19,6 +19,7 @@ namespace UnityEngine
 		class Invocation { internal MonoBehaviour b; internal string name; internal double time; internal float repeat; }
 
 		internal static bool sLoadingAsset, sInFrame;
+		static bool sLoadingLevel;
 		internal static List<GameObject> sObjects = new List<GameObject>();
 		internal static List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
 		internal static List<Collider> sColliders = new List<Collider>();
@@ -35,7 +36,14 @@ namespace UnityEngine
 			Console.Out.WriteLine(line);
 		}
 
-		internal static void Report(Exception e) { Print("Exception: " + e); }
+		// the game's frames only, without the reflection call that ran the message
+		internal static void Report(Exception e)
+		{
+			string text = e.ToString();
+			int cut = text.IndexOf("\n   at InvokeStub_");
+			if (cut < 0) cut = text.IndexOf("\n   at System.Reflection.");
+			Print("Exception: " + (cut < 0 ? text : text.Substring(0, cut).TrimEnd()));
+		}
 
 		public static void Reset()
 		{
@@ -48,7 +56,7 @@ namespace UnityEngine
 			sInvokes.Clear(); sCoroutines.Clear(); sDestroys.Clear();
 			sPendingLevel = null;
 			sFixedAccumulator = 0;
-			sInFrame = sLoadingAsset = false;
+			sInFrame = sLoadingAsset = sLoadingLevel = false;
 			QuitRequested = false;
 			Log.Clear();
 			Time.Reset();
@@ -93,12 +101,7 @@ namespace UnityEngine
 				}
 				GUI.Begin(null);
 				RunDestroys();
-				if (sPendingLevel != null)
-				{
-					string level = sPendingLevel;
-					sPendingLevel = null;
-					LoadLevelNow(level);
-				}
+				RunPendingLevel();
 			}
 			finally
 			{
@@ -279,19 +282,30 @@ namespace UnityEngine
 
 		// ---- levels ----
 
+		// at the end of the frame, or at once outside a frame; one asked for while a scene is built follows it
 		internal static void LoadLevel(string name)
 		{
-			if (sInFrame) sPendingLevel = name;
-			else LoadLevelNow(name);
+			sPendingLevel = name;
+			if (!sInFrame && !sLoadingLevel) RunPendingLevel();
 		}
 
-		static void LoadLevelNow(string name)
+		static void RunPendingLevel()
 		{
-			foreach (GameObject go in Roots())
-				if (!go.pPersistent) DestroyNow(go, true);
-			Compact();
-			Application.sLoadedLevelName = name;
-			SceneBuilder?.Invoke(name);
+			while (sPendingLevel != null)
+			{
+				string name = sPendingLevel;
+				sPendingLevel = null;
+				sLoadingLevel = true;
+				try
+				{
+					foreach (GameObject go in Roots())
+						if (!go.pPersistent) DestroyNow(go, true);
+					Compact();
+					Application.sLoadedLevelName = name;
+					SceneBuilder?.Invoke(name);
+				}
+				finally { sLoadingLevel = false; }
+			}
 		}
 
 		// ---- Invoke ----

@@ -51,7 +51,7 @@ namespace UnityEngine
 				if (!go.activeInHierarchy) continue;
 				if (type.IsInstanceOfType(go)) found.Add(go);
 				foreach (Component c in go.pComponents)
-					if (type.IsInstanceOfType(c) && !c.pDestroyed && (!(c is Behaviour b) || b.enabled)) found.Add(c);
+					if (type.IsInstanceOfType(c) && !c.pDestroyed) found.Add(c);
 			}
 			return found.ToArray();
 		}
@@ -62,7 +62,12 @@ namespace UnityEngine
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-			if (src == null) return original.MemberwiseCloneObject();
+			if (src == null)
+			{
+				Object copy = original is Material m ? new Material(m) : original.MemberwiseCloneObject();
+				copy.name = original.name + "(Clone)";
+				return copy;
+			}
 			var map = new Dictionary<Object, Object>();
 			GameObject root = CloneTree(src, null, map);
 			root.name = src.name + "(Clone)";

@@ -217,14 +217,14 @@ namespace UnityEngine
 				Contact k = pair.Value;
 				string msg = sTouching.ContainsKey(pair.Key) ? "OnCollisionStay" : "OnCollisionEnter";
 				SendCollision(msg, k.a, k.b, k.normal, k.point, k.relVel);
-				SendCollision(msg, k.b, k.a, -k.normal, k.point, -k.relVel);
+				SendCollision(msg, k.b, k.a, Flip(k.normal), k.point, -k.relVel);
 			}
 			foreach (var pair in sTouching)
 				if (!contacts.ContainsKey(pair.Key) && Alive(pair.Value.a) && Alive(pair.Value.b))
 				{
 					Contact k = pair.Value;
 					SendCollision("OnCollisionExit", k.a, k.b, k.normal, k.point, k.relVel);
-					SendCollision("OnCollisionExit", k.b, k.a, -k.normal, k.point, -k.relVel);
+					SendCollision("OnCollisionExit", k.b, k.a, Flip(k.normal), k.point, -k.relVel);
 				}
 			sTouching = contacts;
 			foreach (var pair in triggers)
@@ -236,6 +236,7 @@ namespace UnityEngine
 		}
 
 		static bool Alive(Collider c) { return !c.pDestroyed; }
+		static Vector3 Flip(Vector3 n) { return new Vector3(0f - n.x, 0f - n.y, 0f - n.z); }
 
 		static (int, int) Key(Collider a, Collider b) { return a.pId < b.pId ? (a.pId, b.pId) : (b.pId, a.pId); }
 
@@ -352,7 +353,7 @@ namespace UnityEngine
 		// physics messages also reach disabled behaviours, as in Unity
 		static void SendAll(GameObject go, string msg, object arg)
 		{
-			if (go.pDestroyed) return;
+			if (go.pDestroyed || !go.activeInHierarchy) return;
 			foreach (MonoBehaviour b in go.pComponents.OfType<MonoBehaviour>().ToArray())
 				if (!b.pDestroyed && b.pAwoken) Messages.Call(b, msg, arg, true);
 		}
