@@ -62,7 +62,7 @@ namespace UnityEngine
 		{
 			if (sNames == null)
 			{
-				var n = new Dictionary<string, KeyCode>();
+				var n = new Dictionary<string, KeyCode>(StringComparer.OrdinalIgnoreCase);
 				for (char c = 'a'; c <= 'z'; c++) n[c.ToString()] = KeyCode.A + (c - 'a');
 				for (int i = 0; i <= 9; i++) { n[i.ToString()] = KeyCode.Alpha0 + i; n["[" + i + "]"] = KeyCode.Keypad0 + i; }
 				for (int i = 1; i <= 12; i++) n["f" + i] = KeyCode.F1 + (i - 1);

@@ -1,6 +1,7 @@
 // Stands in for the Unity engine: Transform with a parent/child hierarchy and world/local position, rotation and scale.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -45,6 +46,7 @@ namespace UnityEngine
 				for (Transform t = value; t != null; t = t.pParent) if (t == this) return;
 				Vector3 pos = position, scale = lossyScale;
 				Quaternion rot = rotation;
+				var before = Engine.Subtree(gameObject).Select(g => g.activeInHierarchy).ToList();
 				if (pParent != null) pParent.pChildren.Remove(this);
 				pParent = value;
 				if (value != null) value.pChildren.Add(this);
@@ -52,6 +54,7 @@ namespace UnityEngine
 				rotation = rot;
 				Vector3 ps = value == null ? Vector3.one : value.lossyScale;
 				pLocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+				Engine.ActivationChanged(gameObject, before);
 			}
 		}
 
