@@ -127,7 +127,6 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly) continue;
 					object v = f.GetValue(c);
 					object nv = Remap(v, f.FieldType, map);
 					if (!ReferenceEquals(v, nv)) f.SetValue(c, nv);
