@@ -11,7 +11,8 @@ public class UIImageButton : MonoBehaviour
 	void OnEnable()
 	{
 		if (target == null) target = GetComponentInChildren<UISprite>();
-		if (target != null) target.spriteName = normalSprite;
+		// Skipped while unset: here the fields are filled in after the component is added.
+		if (target != null && !string.IsNullOrEmpty(normalSprite)) target.spriteName = normalSprite;
 	}
 
 	void OnPress(bool isPressed)
