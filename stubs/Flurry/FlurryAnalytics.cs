@@ -11,7 +11,12 @@ public class FlurryAnalytics
 
 	public static FlurryAnalytics Instance()
 	{
-		if (mInstance == null) mInstance = new FlurryAnalytics();
+		// The first call starts the session, as FlurryAnalyticsListener expects.
+		if (mInstance == null)
+		{
+			mInstance = new FlurryAnalytics();
+			Engine.Print("Flurry: session started");
+		}
 		return mInstance;
 	}
 
