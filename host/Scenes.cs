@@ -64,13 +64,13 @@ namespace Host {
 			ifs.interfaceAnchor = anchor;
 
 			// Branding
-			GameObject brandingPanel = Panel(anchor, "BrandingPanel", false);
+			GameObject brandingPanel = Panel(anchor, "BrandingPanel");
 			ifs.brandingPanel = brandingPanel;
 			ifs.brandingScript = brandingPanel.AddComponent<Branding>();
 			ifs.brandingButton = Button(brandingPanel, "BrandingButton");
 
 			// Splash: shown once for some brandings; its fade ends in SplashDone.
-			GameObject splashPanel = Panel(anchor, "SplashPanel", false);
+			GameObject splashPanel = Panel(anchor, "SplashPanel");
 			ifs.splashPanel = splashPanel;
 			TweenAlpha splashFade = splashPanel.AddComponent<TweenAlpha>();
 			splashFade.duration = 3f;
@@ -84,7 +84,7 @@ namespace Host {
 			BuildOptions(ifs, anchor);
 
 			// Credits
-			GameObject creditsPanel = Panel(anchor, "CreditsPanel", false);
+			GameObject creditsPanel = Panel(anchor, "CreditsPanel");
 			ifs.creditsPanel = creditsPanel;
 			Label(creditsPanel, "CreditsLabel", "CreditsText");
 			Button(creditsPanel, "BrandingJalriRa");
@@ -93,7 +93,7 @@ namespace Host {
 			Button(creditsPanel, "BackButton");
 
 			// Help
-			GameObject helpPanel = Panel(anchor, "HelpPanel", false);
+			GameObject helpPanel = Panel(anchor, "HelpPanel");
 			ifs.helppanel = helpPanel;
 			helpPanel.AddComponent<HowToPlayPanel>().interfaceScript = ifs;
 			Label(helpPanel, "HelpHeaderLabel", "HelpHeaderText");
@@ -104,14 +104,14 @@ namespace Host {
 			Button(helpPanel, "HelpBackButton");
 
 			// Controls
-			GameObject controlsPanel = Panel(anchor, "ControlsPanel", false);
+			GameObject controlsPanel = Panel(anchor, "ControlsPanel");
 			ifs.controlsPanel = controlsPanel;
 			ifs.controlsButtons = Add(controlsPanel, "ControlsButtons");
 			Button(ifs.controlsButtons, "ControlsNextButton");
 			Button(ifs.controlsButtons, "ControlsCloseButton");
 
 			// Confirmation
-			GameObject confirmationPanel = Panel(anchor, "ConfirmationPanel", false);
+			GameObject confirmationPanel = Panel(anchor, "ConfirmationPanel");
 			ifs.confirmationPanel = confirmationPanel;
 			Label(confirmationPanel, "ConfirmationLabel", "ConfirmationText");
 			Button(confirmationPanel, "ConfirmationYesButton");
@@ -120,7 +120,7 @@ namespace Host {
 			BuildInterfacePanel(ifs, anchor);
 
 			// Pause
-			GameObject pausePanel = Panel(anchor, "PausePanel", false);
+			GameObject pausePanel = Panel(anchor, "PausePanel");
 			ifs.pausePanel = pausePanel;
 			PausePanel pause = pausePanel.AddComponent<PausePanel>();
 			ifs.pauseScript = pause;
@@ -128,21 +128,21 @@ namespace Host {
 			pause.interfacepanel = ifs.interfacePanelScript;
 			pause.pauseBackground = Sprite(pausePanel, "PauseBackground", "PauseBackground").gameObject;
 			pause.pauseHeader = Label(pausePanel, "PauseHeader", "PauseHeaderText").gameObject;
-			pause.pauseText1 = Label(pausePanel, "PauseText1", "PauseText1");
-			pause.pauseText2 = Label(pausePanel, "PauseText2", "PauseText2");
+			pause.pauseText1 = Label(pausePanel, "PauseText1", "PauseInfo1Text");
+			pause.pauseText2 = Label(pausePanel, "PauseText2", "PauseInfo2Text");
 			pause.pauseButtons = Add(pausePanel, "PauseButtons");
 			Button(pause.pauseButtons, "ContinueButton");
 			Button(pause.pauseButtons, "RetryButton");
 			Button(pause.pauseButtons, "QuitButton");
 
 			// Game over
-			GameObject gameOverPanel = Panel(anchor, "GameOverPanel", false);
+			GameObject gameOverPanel = Panel(anchor, "GameOverPanel");
 			ifs.gameOverPanel = gameOverPanel;
 			gameOverPanel.AddComponent<GameOverPanel>();
 			Label(gameOverPanel, "GameOverLabel", "GameOverText");
 
 			// Results
-			GameObject resultsPanel = Panel(anchor, "ResultsPanel", false);
+			GameObject resultsPanel = Panel(anchor, "ResultsPanel");
 			ifs.resultsPanel = resultsPanel;
 			ResultPanelScript results = resultsPanel.AddComponent<ResultPanelScript>();
 			ifs.resultPanelScript = results;
@@ -161,7 +161,7 @@ namespace Host {
 			BuildShop(ifs, anchor);
 
 			// Fruit packs bought with money
-			GameObject buyPanel = Panel(anchor, "BuyPanel", false);
+			GameObject buyPanel = Panel(anchor, "BuyPanel");
 			ifs.buyPanel = buyPanel;
 			Label(buyPanel, "BuyHeaderLabel", "BuyHeaderText");
 			Button(buyPanel, "BuyItem1Button");
@@ -170,7 +170,7 @@ namespace Host {
 			Button(buyPanel, "BackToShopButton");
 
 			// Nothing in the game opens it; SelectLevelPanel.Start finds its buttons by name.
-			GameObject selectLevelPanel = Panel(anchor, "SelectLevelPanel", false);
+			GameObject selectLevelPanel = Panel(anchor, "SelectLevelPanel");
 			selectLevelPanel.AddComponent<SelectLevelPanel>();
 			for (int i = 1; i < 7; i++) {
 				GameObject levelButton = Button(selectLevelPanel, "SelectLevel" + i + "Button", false);
@@ -186,7 +186,7 @@ namespace Host {
 		}
 
 		void BuildMenu(InterfaceScript ifs, GameObject anchor) {
-			GameObject menuPanel = Panel(anchor, "MenuPanel", false);
+			GameObject menuPanel = Panel(anchor, "MenuPanel");
 			ifs.menuPanel = menuPanel;
 			MenuPanel menu = menuPanel.AddComponent<MenuPanel>();
 			ifs.menuScript = menu;
@@ -207,7 +207,7 @@ namespace Host {
 		}
 
 		void BuildOptions(InterfaceScript ifs, GameObject anchor) {
-			GameObject optionsPanel = Panel(anchor, "OptionsPanel", false);
+			GameObject optionsPanel = Panel(anchor, "OptionsPanel");
 			ifs.optionsPanel = optionsPanel;
 			OptionsPanel options = optionsPanel.AddComponent<OptionsPanel>();
 			options.howToPlayButton = Button(optionsPanel, "HowToPlayButton", false);
@@ -246,7 +246,7 @@ namespace Host {
 		}
 
 		void BuildInterfacePanel(InterfaceScript ifs, GameObject anchor) {
-			GameObject interfacePanel = Panel(anchor, "InterfacePanel", false);
+			GameObject interfacePanel = Panel(anchor, "InterfacePanel");
 			ifs.interfacePanel = interfacePanel;
 			InterfacePanel panel = interfacePanel.AddComponent<InterfacePanel>();
 			ifs.interfacePanelScript = panel;
@@ -298,7 +298,7 @@ namespace Host {
 		}
 
 		void BuildShop(InterfaceScript ifs, GameObject anchor) {
-			GameObject shopPanel = Panel(anchor, "ShopPanel", false);
+			GameObject shopPanel = Panel(anchor, "ShopPanel");
 			ifs.shopPanel = shopPanel;
 			ShopPanel shop = shopPanel.AddComponent<ShopPanel>();
 			ifs.shopScript = shop;
@@ -327,7 +327,7 @@ namespace Host {
 			Sprite(shop.pShopButton, "EquippedIcon", "EquippedIcon");
 			Sprite(shop.pShopButton, "NewObject", "NewIcon");
 
-			GameObject itemPanel = Panel(anchor, "ItemPanel", false);
+			GameObject itemPanel = Panel(anchor, "ItemPanel");
 			ifs.itemPanel = itemPanel;
 			ifs.itemSidekickPanel = ItemList(itemPanel, "ItemSidekickPanel", "SidekicksAndVehicles", out shop.pSidekickAnchor);
 			ifs.itemGadgetPanel = ItemList(itemPanel, "ItemGadgetPanel", "Gadgets", out shop.pGadgetAnchor);
@@ -335,7 +335,7 @@ namespace Host {
 			ifs.itemHatPanel = ItemList(itemPanel, "ItemHatPanel", "Hats", out shop.pHatAnchor);
 
 			// The bar under the shop: star pieces, start and the fruit shop
-			GameObject inventoryPanel = Panel(anchor, "InventoryPanel", false);
+			GameObject inventoryPanel = Panel(anchor, "InventoryPanel");
 			ifs.inventoryPanel = inventoryPanel;
 			inventoryPanel.AddComponent<InventoryPanel>().interfaceScript = ifs;
 			GameObject bottomBar = Add(inventoryPanel, "BottomBarAnchor");
@@ -346,7 +346,7 @@ namespace Host {
 			ifs.shopBuyButton = Button(fruitButtons, "ShopBuyButton");
 
 			// The fruit owned, in two rows
-			GameObject inventoryFruitPanel = Panel(anchor, "InventoryFruitPanel", false);
+			GameObject inventoryFruitPanel = Panel(anchor, "InventoryFruitPanel");
 			ifs.inventoryFruitPanel = inventoryFruitPanel;
 			inventoryFruitPanel.AddComponent<InventoryFruitPanel>().interfaceScript = ifs;
 			shop.pRow1 = Add(inventoryFruitPanel, "Row1");
@@ -358,7 +358,7 @@ namespace Host {
 
 		// One scrolling list of the shop, with its buttons and the anchor the item buttons go under.
 		GameObject ItemList(GameObject aParent, string aName, string aButtons, out GameObject aAnchor) {
-			GameObject list = Panel(aParent, aName, false);
+			GameObject list = Panel(aParent, aName);
 			Label(list, aName + "Header", aName + "HeaderText");
 			Button(list, aButtons + "UpButton", false);
 			Button(list, aButtons + "DownButton", false);
@@ -402,10 +402,10 @@ namespace Host {
 			return go;
 		}
 
-		GameObject Panel(GameObject aParent, string aName, bool aActive) {
-			GameObject go = Add(aParent, aName);
+		// Every panel starts hidden; startScene shows the first ones.
+		GameObject Panel(GameObject aParent, string aName) {
+			GameObject go = Hidden(aParent, aName);
 			pPanels.Add(go.AddComponent<UIPanel>());
-			go.SetActive(aActive);
 			return go;
 		}
 
