@@ -176,7 +176,7 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// What "show" prints: each active panel with its active buttons (and their label) and labels, then the active
+		/// What "show" prints: each active panel with its active buttons (and their labels) and labels, then the active
 		/// labels outside any panel.
 		/// </summary>
 		public List<string> Show() {
@@ -207,8 +207,8 @@ namespace Host {
 				aPanels.Add(aPanel);
 			}
 			if (aPanel != null && go.GetComponent<UIButtonMessage>() != null) {
-				UILabel label = FirstLabel(aTransform);
-				aPanel.Add("  button " + go.name + (label != null ? ": " + Text(label) : string.Empty));
+				string labels = Labels(aTransform);
+				aPanel.Add("  button " + go.name + (labels.Length > 0 ? ": " + labels : string.Empty));
 				return;
 			}
 			UILabel own = go.GetComponent<UILabel>();
@@ -225,13 +225,15 @@ namespace Host {
 			}
 		}
 
-		static UILabel FirstLabel(Transform aTransform) {
+		// The texts of a button's active labels, joined by " | ".
+		static string Labels(Transform aTransform) {
+			List<string> texts = new List<string>();
 			foreach (UILabel label in aTransform.GetComponentsInChildren<UILabel>()) {
 				if (label.enabled && label.gameObject.activeInHierarchy) {
-					return label;
+					texts.Add(Text(label));
 				}
 			}
-			return null;
+			return string.Join(" | ", texts);
 		}
 
 		static string Text(UILabel aLabel) {

@@ -154,7 +154,7 @@ namespace Host {
 			Label(results.NewBestRun, "NewBestRunLabel", "NewBestRunText");
 			Button(resultsPanel, "ResultsStartGameButton");
 			GameObject resultsShopButton = Button(resultsPanel, "ResultsShopButton");
-			results.pNewIcon = Sprite(resultsShopButton, "NewIcon", "NewIcon").gameObject;
+			results.pNewIcon = NewIcon(resultsShopButton);
 			Button(resultsPanel, "ResultsHomeButton");
 			ifs.submitScoreButton = Button(resultsPanel, "SubmitScoreButton");
 
@@ -198,7 +198,7 @@ namespace Host {
 			menu.menuButtons = Add(menuPanel, "MenuButtons");
 			Button(menu.menuButtons, "MenuPlayButton");
 			GameObject shopButton = Button(menu.menuButtons, "MenuShopButton");
-			menu.pNewIcon = Sprite(shopButton, "NewIcon", "NewIcon").gameObject;
+			menu.pNewIcon = NewIcon(shopButton);
 			Button(menu.menuButtons, "MenuCreditsButton");
 			ifs.menuFacebookButton = Button(menu.menuButtons, "MenuFacebookButton");
 			ifs.menuLeaderboardsButton = Button(menu.menuButtons, "MenuLeaderboardsButton");
@@ -375,6 +375,13 @@ namespace Host {
 			GameObject text = Label(button, aName + "Text", null).gameObject;
 			Tween(text);
 			return text;
+		}
+
+		// The badge on a shop button while something new is in the shop.
+		static GameObject NewIcon(GameObject aButton) {
+			GameObject icon = Sprite(aButton, "NewIcon", "NewIcon").gameObject;
+			Label(icon, "NewLabel", "NewIconText");
+			return icon;
 		}
 
 		static IEnumerable<string> Languages() {
