@@ -10,8 +10,6 @@ public class AudioManager : MonoBehaviour {
 
 	private List<AudioSource> pEffects = new List<AudioSource>();
 	private List<AudioSource> pMusic = new List<AudioSource>();
-	// Real time at which each one-shot ends; sounds keep playing while the game is paused.
-	private Dictionary<AudioSource, float> pEndTimes = new Dictionary<AudioSource, float>();
 
 	private bool pEffectsMuted;
 	private bool pMusicMuted;
@@ -30,15 +28,14 @@ public class AudioManager : MonoBehaviour {
 		CleanUp(pMusic);
 	}
 
+	// Drops sounds that have finished or were destroyed elsewhere.
 	void CleanUp(List<AudioSource> aSources) {
 		for(int i = aSources.Count - 1; i >= 0; i--) {
 			AudioSource tSource = aSources[i];
 			if(tSource == null) {
 				aSources.RemoveAt(i);
-				pEndTimes.Remove(tSource);
-			} else if(pEndTimes.ContainsKey(tSource) && Time.realtimeSinceStartup >= pEndTimes[tSource]) {
+			} else if(!tSource.isPlaying) {
 				aSources.RemoveAt(i);
-				pEndTimes.Remove(tSource);
 				Destroy(tSource);
 			}
 		}
@@ -63,9 +60,6 @@ public class AudioManager : MonoBehaviour {
 		tSource.loop = aLoop < 0;
 		tSource.mute = aMute;
 		tSource.Play();
-		if(!tSource.loop) {
-			pEndTimes[tSource] = Time.realtimeSinceStartup + tSource.clip.length;
-		}
 		return tSource;
 	}
 
@@ -138,12 +132,10 @@ public class AudioManager : MonoBehaviour {
 			AudioSource tSource = aSources[i];
 			if(tSource == null) {
 				aSources.RemoveAt(i);
-				pEndTimes.Remove(tSource);
 			} else if(aName == null || tSource.clip.name == aName) {
 				Debug.Log("Audio: stop " + tSource.clip.name);
 				tSource.Stop();
 				aSources.RemoveAt(i);
-				pEndTimes.Remove(tSource);
 				Destroy(tSource);
 			}
 		}

@@ -10,19 +10,20 @@ public static class Loader {
 	// Seconds before a spawned particle effect removes itself.
 	const float cParticleLifetime = 2f;
 
+	// Open bundles by folder, so a different data folder opens them anew.
 	static Dictionary<string, AssetBundle> pBundles = new Dictionary<string, AssetBundle>();
 	static List<string> pBundleNames = new List<string>();
 
 	// Opens the bundle on first use; null when there is no such bundle.
 	static AssetBundle GetBundle(string aBundleName) {
+		string tFolder = Application.dataPath + "/Resources/BundleAssets/" + aBundleName;
 		AssetBundle tBundle;
-		pBundles.TryGetValue(aBundleName, out tBundle);
-		if(tBundle == null) {
-			tBundle = AssetBundle.CreateFromFile(Application.dataPath + "/Resources/BundleAssets/" + aBundleName);
-			pBundles[aBundleName] = tBundle;
-			if(!pBundleNames.Contains(aBundleName)) {
-				pBundleNames.Add(aBundleName);
-			}
+		if(!pBundles.TryGetValue(tFolder, out tBundle) || tBundle == null) {
+			tBundle = AssetBundle.CreateFromFile(tFolder);
+			pBundles[tFolder] = tBundle;
+		}
+		if(!pBundleNames.Contains(aBundleName)) {
+			pBundleNames.Add(aBundleName);
 		}
 		return tBundle;
 	}
@@ -89,7 +90,7 @@ public static class Loader {
 		GetBundle("World" + GameData.world);
 
 		foreach(string tBundleName in pBundleNames) {
-			AssetBundle tBundle = pBundles[tBundleName];
+			AssetBundle tBundle = GetBundle(tBundleName);
 			if(tBundle != null && tBundle.Contains(aName)) {
 				GameObject tObject = (GameObject)Object.Instantiate(tBundle.Load(aName));
 				tObject.name = aName;
