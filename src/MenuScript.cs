@@ -1,27 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// The main menu's presentation, on the "Menu" object. StartGame leaves it for the run; nothing calls
-/// back when the player returns to the menu, so the return is noticed here and the menu shown again.
+/// The main menu, on the "Menu" object of the level scene. The interface hides the menu panels and starts
+/// the level itself; starting the game here marks the scene as a level again, as InterfaceScript.QuitGame
+/// marks it "Menu" on the way back, so there is nothing to undo on the next return.
 /// </summary>
 public class MenuScript : MonoBehaviour {
-
-	private bool pInGame;
 
 	void Awake() {
 		Scripts.menuScript = this;
 	}
 
-	void Update() {
-		if(pInGame && Data.menuScene == "Menu") {
-			pInGame = false;
-			GenericFunctionsScript.SetChildrenActive(gameObject, true);
-		}
-	}
-
 	public void StartGame() {
-		pInGame = true;
 		Data.scene = "Level";
-		GenericFunctionsScript.SetChildrenActive(gameObject, false);
 	}
 }
