@@ -1,22 +1,31 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
-/// Reads the player's input once a frame and passes it on to the player: gestures on touch devices,
-/// keys and the on-screen buttons on PC (Shared "Input" settings).
+/// Reads the player's input once a frame and passes it on to the player (Shared "Input" settings): keys
+/// and the on-screen buttons everywhere, gestures as well on touch devices, where the interface shows
+/// those buttons.
 /// </summary>
 public class InputManager {
 
-	InputGetter pGetter;
+	List<InputGetter> pGetters = new List<InputGetter>();
 
 	public InputManager() {
+		pGetters.Add(new KeyboardInputGetter(Data.Shared["Input"].d["Keyboard"].d));
 		if(Data.platform == "iOS" || Data.platform == "Android") {
-			pGetter = new TouchInputGetter(Data.Shared["Input"].d["Touch"].d);
+			pGetters.Add(new TouchInputGetter(Data.Shared["Input"].d["Touch"].d));
 			// LevelScript turns gestures on only when usesTouch was set before, which the getter
 			// above does for the first time.
 			Options.EnableTouch();
-		} else {
-			pGetter = new KeyboardInputGetter(Data.Shared["Input"].d["Keyboard"].d);
 		}
+	}
+
+	float GetAction(string anAction) {
+		float tValue = 0f;
+		foreach(InputGetter tGetter in pGetters) {
+			tValue = Mathf.Max(tValue, tGetter.GetAction(anAction));
+		}
+		return tValue;
 	}
 
 	/// <summary>
@@ -24,13 +33,15 @@ public class InputManager {
 	/// passes on to the running player script.
 	/// </summary>
 	public void UpdateInput() {
-		pGetter.UpdateInput();
+		foreach(InputGetter tGetter in pGetters) {
+			tGetter.UpdateInput();
+		}
 
-		float tJump = pGetter.GetAction("Jump");
-		float tAction = pGetter.GetAction("Action");
+		float tJump = GetAction("Jump");
+		float tAction = GetAction("Action");
 		GameData.player.input["Jump"] = tJump;
 		GameData.player.input["Action"] = tAction;
-		GameData.player.input["DebugLongTap"] = pGetter.GetAction("DebugLongTap");
+		GameData.player.input["DebugLongTap"] = GetAction("DebugLongTap");
 
 		PlayerController tPlayer = GameData.player.playerScript;
 		tPlayer.pPrevJump = tPlayer.pUpdateJump;

@@ -2,8 +2,9 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// PC input: each configured action reads 1 while its key is held. The on-screen left button is jump
-/// and the right one dash ("Action"); switched controls swap jump and dash on keys and buttons alike.
+/// Keys and on-screen buttons: each configured action reads 1 while its key is held. The left button
+/// is jump and the right one dash ("Action"); switched controls swap jump and dash on keys and buttons
+/// alike.
 /// </summary>
 public class KeyboardInputGetter : InputGetter {
 
