@@ -39,8 +39,10 @@ public class PlayerController : MonoBehaviour {
 	
 	private bool pWasAlive = true;
 	
+	// A fall into the water goes straight to DEATH, which leaves pAlive set but stops the rhino; only
+	// a ridden sidekick stops it otherwise.
 	public bool alive {
-		get { return pRhino.pAlive; }
+		get { return pRhino.pAlive && (pRhino.pPlayAble || isSideKickActive()); }
 	}
 	
 	public void SetPlayer(string aPlayerSetting){
@@ -307,9 +309,6 @@ public class PlayerController : MonoBehaviour {
 			break;
 		case "UFO":
 			pGadget = lGadget.AddComponent<UFOScript>();
-			break;
-		case "SuckFruits":
-			pGadget = lGadget.AddComponent<SuckFruits>();
 			break;
 		}
 		pRhino.setGadget();
