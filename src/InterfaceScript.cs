@@ -889,6 +889,7 @@ public class InterfaceScript : MonoBehaviour {
 		interfacePanelScript.ResetDescription();
 		hideResults();
 		pausePanel.SetActive(false);
+		gameOverPanel.SetActive(false);
 		
 		Data.retried = true;
 		
