@@ -321,12 +321,13 @@ public class PlayerController : MonoBehaviour {
 	}
 	
 	public void ResetGadget(){
+		// A gadget in use is used up; one chosen in the shop and not yet given stays chosen.
 		if(pGadget){
 			pGadget.DestroyMe();
+			GameData.gadgetSetting = "none";
 		}
 		pGadget = null;
 		pGadgetSetting = "none";
-		GameData.gadgetSetting = "none";
 		pRhino.setGadget();
 	}
 	
