@@ -39,8 +39,8 @@ public class PlayerController : MonoBehaviour {
 	
 	private bool pWasAlive = true;
 	
-	// A fall into the water goes straight to DEATH, which leaves pAlive set but stops the rhino; only
-	// a ridden sidekick stops it otherwise.
+	// A fall into the water goes straight to DEATH, which stops the rhino (pPlayAble) but leaves pAlive
+	// set; riding a sidekick stops it too.
 	public bool alive {
 		get { return pRhino.pAlive && (pRhino.pPlayAble || isSideKickActive()); }
 	}
