@@ -39,8 +39,10 @@ public class PlayerController : MonoBehaviour {
 	
 	private bool pWasAlive = true;
 	
+	// A fall into the water goes straight to DEATH, which stops the rhino (pPlayAble) but leaves pAlive
+	// set; riding a sidekick stops it too.
 	public bool alive {
-		get { return pRhino.pAlive; }
+		get { return pRhino.pAlive && (pRhino.pPlayAble || isSideKickActive()); }
 	}
 	
 	public void SetPlayer(string aPlayerSetting){
@@ -308,9 +310,6 @@ public class PlayerController : MonoBehaviour {
 		case "UFO":
 			pGadget = lGadget.AddComponent<UFOScript>();
 			break;
-		case "SuckFruits":
-			pGadget = lGadget.AddComponent<SuckFruits>();
-			break;
 		}
 		pRhino.setGadget();
 		pGadget.ActivateGadget();
@@ -322,12 +321,13 @@ public class PlayerController : MonoBehaviour {
 	}
 	
 	public void ResetGadget(){
+		// A gadget in use is used up; one chosen in the shop and not yet given stays chosen.
 		if(pGadget){
 			pGadget.DestroyMe();
+			GameData.gadgetSetting = "none";
 		}
 		pGadget = null;
 		pGadgetSetting = "none";
-		GameData.gadgetSetting = "none";
 		pRhino.setGadget();
 	}
 	
