@@ -10,7 +10,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		public static string DataPath = Path.Combine(AppContext.BaseDirectory, "assets");
-		public static string PersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "JungleRunner");
+		public static string PersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify), "JungleRunner");
 		public static RuntimePlatform Platform = RuntimePlatform.WindowsPlayer;
 		public static Action<string> SceneBuilder;
 		public static bool QuitRequested;
