@@ -13,7 +13,7 @@ public class HowToPlayPanel : MonoBehaviour {
 	void Update () {
 		// Space acts as the continue button, using the same handler as a click.
 		if (Input.GetKeyDown (KeyCode.Space)) {
-			interfaceScript.OnButton("ContinueToGameButton");
+			interfaceScript.OnButton("HelpBackButton");
 		}
 	}
 }
