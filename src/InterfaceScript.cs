@@ -278,7 +278,7 @@ public class InterfaceScript : MonoBehaviour {
 
 		case "BackButton":
 			creditsPanel.SetActive(false);
-			menuPanel.SetActive(true);
+			ShowMainMenu();
 			controlsOriginPanel = menuPanel;
 			Scripts.audioManager.PlaySFX("Interface/Select",1f);
 			break;
