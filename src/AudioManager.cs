@@ -11,9 +11,6 @@ public class AudioManager : MonoBehaviour {
 	private List<AudioSource> pEffects = new List<AudioSource>();
 	private List<AudioSource> pMusic = new List<AudioSource>();
 
-	private bool pEffectsMuted;
-	private bool pMusicMuted;
-
 	void Awake() {
 		if(Scripts.audioManager != null && Scripts.audioManager != this) {
 			Destroy(gameObject);
@@ -42,11 +39,11 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	bool EffectsSilent() {
-		return pEffectsMuted || !Data.sfx || Data.muteAllSound;
+		return !Data.sfx || Data.muteAllSound;
 	}
 
 	bool MusicSilent() {
-		return pMusicMuted || !Data.music || Data.muteAllSound;
+		return !Data.music || Data.muteAllSound;
 	}
 
 	static string BareName(string aPath) {
@@ -141,20 +138,20 @@ public class AudioManager : MonoBehaviour {
 		}
 	}
 
+	// Mutes or unmutes the effects playing now; later ones follow the sound flags. The rhino's death
+	// mutes the run's effects and then plays its own sound.
 	public void MuteSFX(bool aMute) {
-		pEffectsMuted = aMute;
 		foreach(AudioSource tSource in pEffects) {
 			if(tSource != null) {
-				tSource.mute = EffectsSilent();
+				tSource.mute = aMute || EffectsSilent();
 			}
 		}
 	}
 
 	public void MuteMusic(bool aMute) {
-		pMusicMuted = aMute;
 		foreach(AudioSource tSource in pMusic) {
 			if(tSource != null) {
-				tSource.mute = MusicSilent();
+				tSource.mute = aMute || MusicSilent();
 			}
 		}
 	}

@@ -552,9 +552,8 @@ public class InterfaceScript : MonoBehaviour {
 			Scripts.audioManager.MuteSFX(!Data.sfx);
 			Scripts.audioManager.MuteMusic(!Data.music);
 			if( Data.sfx ) {
-				// When sound effects end up on, they are muted again here, so after this branch
-				// effects stay muted whichever way the toggle went; music is flipped together with
-				// the effects flag.
+				// When sound effects end up on, the effects already playing are muted again here;
+				// music is flipped together with the effects flag.
 				Scripts.audioManager.MuteSFX(true);
 			}
 			UserData.Save();
