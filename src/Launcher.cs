@@ -10,6 +10,10 @@ public class Launcher : MonoBehaviour {
 		// The persistent audio manager outlives every scene, so its absence marks the first pass.
 		if (Scripts.audioManager == null) {
 			StartApplication();
+		} else {
+			// Back from LevelScript.NextLevel: the new level's bundle takes the place of the last one's.
+			Data.requiredBundles.RemoveAll(tEntry => tEntry.group == "Levels");
+			Data.requiredBundles.Add(new BundleEntry("Levels", "Level" + Data.level));
 		}
 		Application.LoadLevel("Level");
 	}
