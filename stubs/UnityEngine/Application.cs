@@ -132,9 +132,9 @@ namespace UnityEngine
 		public static void LogError(object message) { Engine.Print("Error: " + Text(message)); }
 		public static void LogError(object message, Object context) { LogError(message); }
 
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+		public static void DrawLine(Vector3 start, Vector3 end) { Engine.Print("Debug.DrawLine: " + start + " -> " + end); }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { DrawLine(start, end); }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { DrawLine(start, end); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
