@@ -35,8 +35,6 @@ namespace Host {
 		List<UIPanel> pPanels = new List<UIPanel>();
 
 		public void Build() {
-			new GameObject("Localization").AddComponent<Localization>();
-
 			GameObject camera = new GameObject("MainCamera");
 			camera.AddComponent<Camera>();
 
@@ -44,12 +42,29 @@ namespace Host {
 			new GameObject("Baboon_Dummy").transform.position = new Vector3(-45f, 0f, 1.5f);
 			new GameObject("CamShop_Dummy").transform.position = new Vector3(-45f, 2f, -8f);
 
-			new GameObject("Menu").AddComponent<MenuScript>();
+			// The menu's own camera and texts, switched on only by DebugOverride's "Menu" start-up.
+			GameObject menu = new GameObject("Menu");
+			menu.AddComponent<MenuScript>();
+			Hidden(menu, "Camera").AddComponent<Camera>();
+			Hidden(menu, "Localization").AddComponent<Localization>();
 
 			pInterface = new GameObject("Interface");
+			// Far above the level, so the boxes of the level buttons stay out of the run's physics.
+			pInterface.transform.position = new Vector3(0f, 1000f, 0f);
 			pInterface.SetActive(false);
+			Add(pInterface, "Localization").AddComponent<Localization>();
 			BuildInterface();
 			pInterface.SetActive(true);
+
+			// As shipped, with no start-up set: it leaves the scene alone.
+			InterfaceScript ifs = pInterface.GetComponent<InterfaceScript>();
+			DebugOverride debug = new GameObject("DebugOverride").AddComponent<DebugOverride>();
+			debug.startUp = string.Empty;
+			debug.myInterface = pInterface;
+			debug.myCamera = ifs.interfaceCamera;
+			debug.myAnchor = ifs.interfaceAnchor;
+			debug.myInterfacePanel = ifs.interfacePanel;
+			debug.myMenu = menu;
 
 			// Last: its Awake starts the scene through the interface.
 			new GameObject("Level").AddComponent<LevelScript>();
@@ -69,16 +84,18 @@ namespace Host {
 			ifs.brandingScript = brandingPanel.AddComponent<Branding>();
 			ifs.brandingButton = Button(brandingPanel, "BrandingButton");
 
-			// Splash: shown once for some brandings; its fade ends in SplashDone.
+			// Splash: shown once for some brandings; its fade ends in SplashDone. Never needed again, it goes.
 			GameObject splashPanel = Panel(anchor, "SplashPanel");
 			ifs.splashPanel = splashPanel;
+			splashPanel.AddComponent<Destroy>();
 			TweenAlpha splashFade = splashPanel.AddComponent<TweenAlpha>();
 			splashFade.duration = 3f;
 			splashFade.eventReceiver = pInterface;
 			splashFade.callWhenFinished = "SplashDone";
 			Label(splashPanel, "SplashLabel", "SplashText");
 			Button(splashPanel, "SplashButton");
-			Button(splashPanel, "SplashDoneButton");
+			// Space continues, as it does in the pause and help panels.
+			Button(splashPanel, "SplashDoneButton").AddComponent<KeyButton>();
 
 			BuildMenu(ifs, anchor);
 			BuildOptions(ifs, anchor);
@@ -128,8 +145,8 @@ namespace Host {
 			pause.interfacepanel = ifs.interfacePanelScript;
 			pause.pauseBackground = Sprite(pausePanel, "PauseBackground", "PauseBackground").gameObject;
 			pause.pauseHeader = Label(pausePanel, "PauseHeader", "PauseHeaderText").gameObject;
-			pause.pauseText1 = Label(pausePanel, "PauseText1", "PauseInfo1Text");
-			pause.pauseText2 = Label(pausePanel, "PauseText2", "PauseInfo2Text");
+			pause.pauseText1 = Label(pausePanel, "PauseText1", "PauseText1");
+			pause.pauseText2 = Label(pausePanel, "PauseText2", "PauseText2");
 			pause.pauseButtons = Add(pausePanel, "PauseButtons");
 			Button(pause.pauseButtons, "ContinueButton");
 			Button(pause.pauseButtons, "RetryButton");
@@ -139,7 +156,7 @@ namespace Host {
 			GameObject gameOverPanel = Panel(anchor, "GameOverPanel");
 			ifs.gameOverPanel = gameOverPanel;
 			gameOverPanel.AddComponent<GameOverPanel>();
-			Label(gameOverPanel, "GameOverLabel", "GameOverText");
+			Tween(Label(gameOverPanel, "GameOverLabel", "GameOverText").gameObject);
 
 			// Results
 			GameObject resultsPanel = Panel(anchor, "ResultsPanel");
@@ -156,6 +173,7 @@ namespace Host {
 			GameObject resultsShopButton = Button(resultsPanel, "ResultsShopButton");
 			results.pNewIcon = NewIcon(resultsShopButton);
 			Button(resultsPanel, "ResultsHomeButton");
+			Button(resultsPanel, "NextLevelButton").GetComponent<UIButtonMessage>().functionName = "NextLevel";
 			ifs.submitScoreButton = Button(resultsPanel, "SubmitScoreButton");
 
 			BuildShop(ifs, anchor);
@@ -169,19 +187,6 @@ namespace Host {
 			Button(buyPanel, "BuyItem3Button");
 			Button(buyPanel, "BackToShopButton");
 
-			// Nothing in the game opens it; SelectLevelPanel.Start finds its buttons by name.
-			GameObject selectLevelPanel = Panel(anchor, "SelectLevelPanel");
-			selectLevelPanel.AddComponent<SelectLevelPanel>();
-			for (int i = 1; i < 7; i++) {
-				GameObject levelButton = Button(selectLevelPanel, "SelectLevel" + i + "Button", false);
-				Sprite(levelButton, "Image", "Level" + i);
-				UILabel levelLabel = Label(levelButton, "Label", "SelectLevel" + i + "Text");
-				levelLabel.GetComponent<UILocalize>().enabled = false;
-				if (i == 6) {
-					Label(levelButton, "LabelUnlock", "SelectLevelUnlockText").gameObject.SetActive(false);
-				}
-			}
-
 			ifs.resizePanels = pPanels.ToArray();
 		}
 
@@ -193,6 +198,11 @@ namespace Host {
 			menu.menuPanel = menuPanel;
 			menu.interfaceScript = ifs;
 			menu.logo = Sprite(menuPanel, "Logo", "Logo").gameObject;
+			// The award games of the Norronor menu take the room below a smaller logo.
+			Retransform logoPlace = menu.logo.AddComponent<Retransform>();
+			logoPlace.branding = "Norronor";
+			logoPlace.newPosition = new Vector3(0f, 150f, 0f);
+			logoPlace.newScale = new Vector3(0.75f, 0.75f, 1f);
 			menu.awardGames = Add(menuPanel, "AwardGames");
 			ifs.brandingScript.menuNorronorBadge = Button(menu.awardGames, "BrandingNorronor");
 			menu.menuButtons = Add(menuPanel, "MenuButtons");
@@ -204,6 +214,21 @@ namespace Host {
 			ifs.menuLeaderboardsButton = Button(menu.menuButtons, "MenuLeaderboardsButton");
 			Button(menu.menuButtons, "MenuMoreGamesButton");
 			Button(menu.menuButtons, "MenuQuitButton");
+
+			// Nothing opens it on its own: it shows with the rest of the menu (MenuPanel.OnMenuPanel), where
+			// SelectLevelPanel.Start finds its buttons by name and switches on their boxes.
+			GameObject selectLevelPanel = Panel(menuPanel, "SelectLevelPanel");
+			selectLevelPanel.AddComponent<SelectLevelPanel>();
+			for (int i = 1; i < 7; i++) {
+				GameObject levelButton = Button(selectLevelPanel, "SelectLevel" + i + "Button", false);
+				levelButton.AddComponent<BoxCollider>().enabled = false;
+				Sprite(levelButton, "Image", null);
+				UILabel levelLabel = Label(levelButton, "Label", "SelectLevel" + i + "Text");
+				levelLabel.GetComponent<UILocalize>().enabled = false;
+				if (i == 6) {
+					Label(levelButton, "LabelUnlock", "SelectLevelUnlockText").gameObject.SetActive(false);
+				}
+			}
 		}
 
 		void BuildOptions(InterfaceScript ifs, GameObject anchor) {
@@ -231,13 +256,11 @@ namespace Host {
 			GameObject selectorObject = Add(optionsPanel, "LanguageSelector");
 			LanguageSelector selector = selectorObject.AddComponent<LanguageSelector>();
 			GameObject selectorButton = Add(selectorObject, "LanguageSelectorButton");
-			selectorButton.AddComponent<BoxCollider>();
 			Message(selectorButton, selectorObject, "ShowLanguages");
 			selector.languageSelectorButtonLabel = Label(selectorButton, "Label", null);
 			selector.languages = Add(selectorObject, "Languages");
 			foreach (string language in Languages()) {
 				GameObject languageButton = Add(selector.languages, language);
-				languageButton.AddComponent<BoxCollider>();
 				Message(languageButton, selectorObject, "SelectLanguage");
 				Label(languageButton, "Label", language);
 			}
@@ -317,7 +340,6 @@ namespace Host {
 
 			// Template of an item button; SetShop copies it into the four lists and names each copy.
 			shop.pShopButton = Hidden(shopPanel, "ShopItemButton");
-			shop.pShopButton.AddComponent<BoxCollider>();
 			Message(shop.pShopButton, pInterface, "OnButton");
 			Sprite(shop.pShopButton, "ShopItemButtonBackground", "BtnShopItem");
 			Sprite(shop.pShopButton, "ShopItemButtonIcon", null);
@@ -369,7 +391,6 @@ namespace Host {
 		// An on-screen run button: held down and let go rather than clicked. Returns its text.
 		GameObject HoldButton(GameObject aParent, string aName) {
 			GameObject button = Add(aParent, aName);
-			button.AddComponent<BoxCollider>();
 			Message(button, pInterface, "OnButtonPress").trigger = UIButtonMessage.Trigger.OnPress;
 			Message(button, pInterface, "OnButtonRelease").trigger = UIButtonMessage.Trigger.OnRelease;
 			GameObject text = Label(button, aName + "Text", null).gameObject;
@@ -437,7 +458,6 @@ namespace Host {
 		// A button sending its own name to InterfaceScript.OnButton; by default with a label keyed <name>Text.
 		GameObject Button(GameObject aParent, string aName, bool aLabel = true) {
 			GameObject go = Add(aParent, aName);
-			go.AddComponent<BoxCollider>();
 			Message(go, pInterface, "OnButton");
 			if (aLabel) {
 				Label(go, "Label", aName + "Text");
