@@ -11,6 +11,8 @@ public class AudioManager : MonoBehaviour {
 	private List<AudioSource> pEffects = new List<AudioSource>();
 	private List<AudioSource> pMusic = new List<AudioSource>();
 
+	private bool pMusicMuted;
+
 	void Awake() {
 		if(Scripts.audioManager != null && Scripts.audioManager != this) {
 			Destroy(gameObject);
@@ -43,7 +45,7 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	bool MusicSilent() {
-		return !Data.music || Data.muteAllSound;
+		return pMusicMuted || !Data.music || Data.muteAllSound;
 	}
 
 	static string BareName(string aPath) {
@@ -138,8 +140,7 @@ public class AudioManager : MonoBehaviour {
 		}
 	}
 
-	// Mutes or unmutes the effects playing now; later ones follow the sound flags. The rhino's death
-	// mutes the run's effects and then plays its own sound.
+	// Only the effects playing now (pause, death, retry); later ones play as the options say.
 	public void MuteSFX(bool aMute) {
 		foreach(AudioSource tSource in pEffects) {
 			if(tSource != null) {
@@ -149,9 +150,10 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	public void MuteMusic(bool aMute) {
+		pMusicMuted = aMute;
 		foreach(AudioSource tSource in pMusic) {
 			if(tSource != null) {
-				tSource.mute = aMute || MusicSilent();
+				tSource.mute = MusicSilent();
 			}
 		}
 	}
