@@ -61,6 +61,12 @@ public static class UserData
 		}
 		LoadDefaults();
 		GameData.CopyFromGlobalsToGameData();
+		// The running session keeps its own star pieces and purse, which the next Save would write back.
+		GameData.player.starPieces = GameData.starPiece;
+		GameData.player.starMiniPieces = GameData.miniStarPiece;
+		if (GameData.player.playerScript != null) {
+			GameData.player.playerScript.ResetMoney();
+		}
 	}
 
 	static void LoadDefaults() {
