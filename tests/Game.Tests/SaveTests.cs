@@ -1,0 +1,44 @@
+using UnityEngine;
+using Xunit;
+
+public class SaveTests : GameTest
+{
+	[Fact]
+	public void ProgressComesBackAtTheNextStartAndResetReturnsTheDefaults()
+	{
+		// Options (sound effects also switch the music off) and switched controls; then a run with fruit and a star
+		// piece picked up, which ends in a fall.
+		Start("PC", "wait 1", "click SFXToggleButton", "click QualityToggleButton", "click InterfaceSwitchButton",
+			"click MenuPlayButton", "wait 4");
+		PlayerController player = GameData.player.playerScript;
+		player.scorePickup("Score", 12, "Banana");
+		player.scorePickup("StarPiece", 5, "StarPiece");
+		player.PlayerTransform.position = new Vector3(GameData.player.distance, -3f, 0f);
+		Run("wait 3");
+		int best = GameData.player.bestDistance;
+		Assert.True(best > 10);
+
+		Restart();
+		Assert.Equal(best, GameData.player.bestDistance);
+		Assert.Equal(1, GameData.player.starPieces);
+		Assert.True(GameData.switchControls);
+		Assert.False(Data.music || Data.sfx || Data.highDetails);
+		Assert.True(Logged("Audio: music Menu (muted)"));
+		// A hat bought (the shop's welcome undoes the first selection after it opens).
+		Run("click MenuShopButton", "click ShopBuyButtonCap", "click ShopBuyButtonCap", "click ShopConfirmButton", "click ShopHomeButton");
+
+		Restart();
+		Assert.Equal(12 - 5, GameData.player.playerScript.getMoney("Banana"));
+		Assert.Equal(new[] { "Cap" }, GameData.boughtHats);
+
+		// Debug builds wipe the progress when the credits open; a later save must not bring it back.
+		Data.debug = true;
+		Run("click MenuCreditsButton", "click CreditsBackButton", "click MenuShopButton", "click ShopHomeButton");
+		Restart();
+		Assert.Equal(0, GameData.player.bestDistance);
+		Assert.Equal(0, GameData.player.playerScript.getMoney("Banana"));
+		Assert.Equal(0, GameData.player.starPieces);
+		Assert.Empty(GameData.boughtHats);
+		Assert.False(GameData.switchControls);
+	}
+}
