@@ -43,6 +43,7 @@ public class JeepScript : GenericPlayerScript {
 		pDashMultiply = pPlayerData["ChargeMultiplier"].f;
 
 		pState = GenericPlayerScript.STATE.RUN;
+		SideKickActive = true;
 
 		pFloatDistance = pPlayerData["FloatDistance"].f;
 		pMinFloatDistance = pPlayerData["minFloat"].f;
