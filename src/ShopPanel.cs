@@ -428,6 +428,8 @@ public class ShopPanel : MonoBehaviour
 
         Scripts.audioManager.PlaySFX("Interface/Select", 1.0f);
 
+        // A selection ends the welcome; otherwise Update would put the welcome back over it.
+        welcomeCheck = false;
         pSelectedButton = shopObject;
         Transform sStroke = shopObject.transform.FindChild("ShopItemButtonSelectedStroke");
         bool tInsufSidekick = false;
@@ -788,6 +790,8 @@ public class ShopPanel : MonoBehaviour
         FruitPrice.gameObject.SetActive(false);
         SetEquipedButton(shopPiece, shopObject);
         BuyButton.SetActive(false);
+        // The fruit counts shown below the shop.
+        UpdateShop();
         // Saving comes last so that the settings, boughtHats and availableUpgrades changed in the
         // switch are included.
         UserData.Save();
@@ -1136,7 +1140,7 @@ public class ShopPanel : MonoBehaviour
         for (int i = 0; i < pSidekickButtons.Count - 1; i++)
         {
             pSidekickButtons[i].gameObject.SetActive(false);
-            if (i >= pSidekickCounter - 1 && i <= pSidekickCounter + 1)
+            if (i >= pSidekickCounter - 1 && i <= pSidekickCounter + 2)
             {
                 pSidekickButtons[i].gameObject.SetActive(true);
             }
