@@ -11,7 +11,6 @@ public class AudioManager : MonoBehaviour {
 	private List<AudioSource> pEffects = new List<AudioSource>();
 	private List<AudioSource> pMusic = new List<AudioSource>();
 
-	private bool pEffectsMuted;
 	private bool pMusicMuted;
 
 	void Awake() {
@@ -42,7 +41,7 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	bool EffectsSilent() {
-		return pEffectsMuted || !Data.sfx || Data.muteAllSound;
+		return !Data.sfx || Data.muteAllSound;
 	}
 
 	bool MusicSilent() {
@@ -141,11 +140,11 @@ public class AudioManager : MonoBehaviour {
 		}
 	}
 
+	// Only the effects playing now (pause, death, retry); later ones play as the options say.
 	public void MuteSFX(bool aMute) {
-		pEffectsMuted = aMute;
 		foreach(AudioSource tSource in pEffects) {
 			if(tSource != null) {
-				tSource.mute = EffectsSilent();
+				tSource.mute = aMute || EffectsSilent();
 			}
 		}
 	}
