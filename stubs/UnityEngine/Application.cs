@@ -150,10 +150,11 @@ namespace UnityEngine
 		internal static void Reset() { sClicks.Clear(); sShown.Clear(); sOwner = sIndex = 0; }
 		internal static void Begin(MonoBehaviour owner) { sOwner = owner == null ? 0 : owner.pId; sIndex = 0; }
 
+		// Shows its text like a label; a click matches it without surrounding blanks, which a command line drops.
 		public static bool Button(Rect position, string text)
 		{
-			sIndex++;
-			return sClicks.Remove(text);
+			Show("[" + text + "]");
+			return sClicks.Remove(text.Trim());
 		}
 
 		public static string TextArea(Rect position, string text) { Show(text); return text; }

@@ -100,6 +100,8 @@ namespace UnityEngine
 					Messages.Call(b, "OnGUI");
 				}
 				GUI.Begin(null);
+				// A click that met no button is lost, as on an empty spot of the screen.
+				GUI.sClicks.Clear();
 				RunDestroys();
 				RunPendingLevel();
 			}
@@ -118,7 +120,7 @@ namespace UnityEngine
 
 		public static void KeyDown(string key) { Input.Press(key, true); }
 		public static void KeyUp(string key) { Input.Press(key, false); }
-		public static void ClickGui(string text) { GUI.sClicks.Add(text); }
+		public static void ClickGui(string text) { GUI.sClicks.Add(text.Trim()); }
 
 		public static GameObject[] Roots() { return SceneObjects().Where(g => g.transform.parent == null).ToArray(); }
 		public static IEnumerable<GameObject> AllObjects() { return SceneObjects().ToArray(); }
