@@ -168,6 +168,9 @@ namespace Host {
 			Button(buyPanel, "BuyItem2Button");
 			Button(buyPanel, "BuyItem3Button");
 			Button(buyPanel, "BackToShopButton");
+			// The billing test list and log, drawn while the fruit packs are open.
+			buyPanel.AddComponent<TESTUnibillShopScript>();
+			buyPanel.AddComponent<UnibillLogger>();
 
 			// Nothing in the game opens it; SelectLevelPanel.Start finds its buttons by name.
 			GameObject selectLevelPanel = Panel(anchor, "SelectLevelPanel");
@@ -324,8 +327,8 @@ namespace Host {
 			Sprite(shop.pShopButton, "ShopItemButtonSelectedStroke", "ShopItemButtonSelectedStroke");
 			Sprite(shop.pShopButton, "ShopItemButtonStar", "StarpieceButtonIcon");
 			Label(shop.pShopButton, "ShopItemButtonStarsText", null);
-			Sprite(shop.pShopButton, "EquippedIcon", "EquippedIcon");
-			Sprite(shop.pShopButton, "NewObject", "NewIcon");
+			Label(Sprite(shop.pShopButton, "EquippedIcon", "EquippedIcon").gameObject, "Label", "EquippedIconText");
+			Label(Sprite(shop.pShopButton, "NewObject", "NewIcon").gameObject, "Label", "NewObjectText");
 
 			GameObject itemPanel = Panel(anchor, "ItemPanel");
 			ifs.itemPanel = itemPanel;
