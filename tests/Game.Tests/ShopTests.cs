@@ -128,4 +128,28 @@ public class ShopTests : GameTest
 		Run("gui Close", "gui superfruitpack - superfruitpack -  -");
 		Assert.False(Logged("Unibill: purchase com.jalrira.rhinorushstampede.superfruitpack"));
 	}
+
+	[Fact]
+	public void EquippedItemsApplyAtTheNextRunAndClearOnLeavingIt()
+	{
+		SaveFruit("\"Banana\":35,\"Apple\":20", 1);
+		Start("PC", "click MenuShopButton");
+		foreach (string item in new[] { "Wings", "Catapult", "Cap", "DoubleJump" })
+		{
+			Run("click ShopBuyButton" + item, "click ShopConfirmButton");
+		}
+		Run("click ShopStartGameButton", "wait 2");
+		PlayerController player = GameData.player.playerScript;
+		Assert.True(player.getGadgetScript() != null);
+		Assert.True(Logged("Audio: play Player/RhinoFly"));
+		Assert.True(Active("Hat_Cap(Clone)"));
+		Assert.True(Data.Shared["Upgrades"].d["DoubleJump"].d["Active"].b);
+
+		Run("click PauseButton", "click QuitButton", "click ConfirmationYesButton", "wait 1", "click MenuShopButton");
+		Assert.Equal("", GameData.gadgetSetting + GameData.boostSetting + GameData.sidekickSetting);
+		Assert.True(Shows("  button ShopBuyButtonWings") && Shows("  button ShopBuyButtonCap: Equipped"));
+
+		Run("click ShopBuyButtonHippo", "click ShopConfirmButton", "click ShopStartGameButton", "wait 1");
+		Assert.True(player.isSideKickActive());
+	}
 }
