@@ -220,7 +220,7 @@ public class GenericPlayerScript : MonoBehaviour {
 				else{
 					//This needs refactoring.. Wings Check.
 					if(pState == STATE.CHILD && !pPlayer.isSideKickActive()){
-						rigidbody.constraints = RigidbodyConstraints.FreezePositionX |
+						rigidbody.constraints = RigidbodyConstraints.FreezePositionY |
 												RigidbodyConstraints.FreezeRotation  | 
 												RigidbodyConstraints.FreezePositionZ;
 					}
@@ -275,7 +275,7 @@ public class GenericPlayerScript : MonoBehaviour {
 					pOnGround = false;
 					
 					if(pState == STATE.CHILD && !pPlayer.isSideKickActive()){
-						rigidbody.constraints = RigidbodyConstraints.FreezePositionX |
+						rigidbody.constraints = RigidbodyConstraints.FreezePositionY |
 												RigidbodyConstraints.FreezeRotation  | 
 												RigidbodyConstraints.FreezePositionZ;
 					}
@@ -288,7 +288,7 @@ public class GenericPlayerScript : MonoBehaviour {
 		}else{
 			/* Gliding over water. */	
 			if(pState == STATE.CHILD && !pPlayer.isSideKickActive()){
-				rigidbody.constraints = RigidbodyConstraints.FreezePositionX |
+				rigidbody.constraints = RigidbodyConstraints.FreezePositionY |
 										RigidbodyConstraints.FreezeRotation  | 
 										RigidbodyConstraints.FreezePositionZ;
 			}
