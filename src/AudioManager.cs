@@ -11,7 +11,6 @@ public class AudioManager : MonoBehaviour {
 	private List<AudioSource> pEffects = new List<AudioSource>();
 	private List<AudioSource> pMusic = new List<AudioSource>();
 
-	private bool pEffectsMuted;
 	private bool pMusicMuted;
 
 	void Awake() {
@@ -42,7 +41,7 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	bool EffectsSilent() {
-		return pEffectsMuted || !Data.sfx || Data.muteAllSound;
+		return !Data.sfx || Data.muteAllSound;
 	}
 
 	bool MusicSilent() {
@@ -141,11 +140,12 @@ public class AudioManager : MonoBehaviour {
 		}
 	}
 
+	// Mutes or unmutes the effects playing now (the game mutes them before its death and pause sounds);
+	// effects started later follow the options.
 	public void MuteSFX(bool aMute) {
-		pEffectsMuted = aMute;
 		foreach(AudioSource tSource in pEffects) {
 			if(tSource != null) {
-				tSource.mute = EffectsSilent();
+				tSource.mute = aMute || EffectsSilent();
 			}
 		}
 	}
