@@ -541,8 +541,7 @@ public class LevelScript : MonoBehaviour
         
         Scripts.interfaceScript.ShowInterface();
         
-        // The run does not advance until StartLevel sets updateGame again.
-        GameData.updateGame = false;
+        GameData.updateGame = true;
     }
     
     public void QuitGame()
