@@ -33,7 +33,7 @@ public class PausePanel : MonoBehaviour {
 		if (Input.GetKeyDown (KeyCode.Space))
 		{
 			Debug.Log ("Test");
-			interfaceScript.OnButton("ResumeButton");
+			interfaceScript.OnButton("ContinueButton");
 		}
 	}
 
