@@ -140,8 +140,7 @@ public class AudioManager : MonoBehaviour {
 		}
 	}
 
-	// Mutes or unmutes the effects playing now (the game mutes them before its death and pause sounds);
-	// effects started later follow the options.
+	// Only the effects playing now (pause, death, retry); later ones play as the options say.
 	public void MuteSFX(bool aMute) {
 		foreach(AudioSource tSource in pEffects) {
 			if(tSource != null) {
