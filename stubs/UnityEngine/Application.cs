@@ -10,33 +10,27 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, OSXWebPlayer = 3, WindowsWebPlayer = 5, WindowsEditor = 7,
-		IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
+		WindowsPlayer = 2, OSXWebPlayer = 3, WindowsWebPlayer = 5, IPhonePlayer = 8, Android = 11
 	}
 
-	public enum FogMode { Linear = 1, Exponential = 2, ExponentialSquared = 3 }
+	public enum FogMode { Linear = 1, ExponentialSquared = 3 }
 
 	public static class Application
 	{
-		internal static string sLoadedLevelName = "";
 		public static int targetFrameRate = -1;
 
 		internal static void Reset()
 		{
-			sLoadedLevelName = "";
 			targetFrameRate = -1;
 			Screen.Reset();
 			QualitySettings.sLevel = 3;
 			RenderSettings.Reset();
 			AudioListener.volume = 1f;
-			AudioListener.pause = false;
 		}
 
 		public static string dataPath { get { return Engine.DataPath; } }
 		public static string persistentDataPath { get { return Engine.PersistentDataPath; } }
 		public static RuntimePlatform platform { get { return Engine.Platform; } }
-		public static string loadedLevelName { get { return sLoadedLevelName; } }
-		public static bool isEditor { get { return false; } }
 
 		public static void LoadLevel(string name) { Engine.LoadLevel(name); }
 		public static void Quit() { Engine.Print("Application.Quit"); Engine.QuitRequested = true; }
@@ -48,12 +42,7 @@ namespace UnityEngine
 		}
 	}
 
-	public struct Resolution
-	{
-		public int width { get; set; }
-		public int height { get; set; }
-		public int refreshRate { get; set; }
-	}
+	public struct Resolution { }
 
 	public static class Screen
 	{
@@ -65,8 +54,7 @@ namespace UnityEngine
 
 		public static int width { get { return sWidth; } }
 		public static int height { get { return sHeight; } }
-		public static Resolution currentResolution { get { return new Resolution { width = sWidth, height = sHeight, refreshRate = 60 }; } }
-		public static void SetResolution(int width, int height, bool fullscreen) { sWidth = width; sHeight = height; fullScreen = fullscreen; }
+		public static Resolution currentResolution { get { return new Resolution(); } }
 	}
 
 	public static class QualitySettings
@@ -74,7 +62,6 @@ namespace UnityEngine
 		internal static int sLevel = 3;
 		public static int GetQualityLevel() { return sLevel; }
 		public static void SetQualityLevel(int index) { sLevel = index; }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { sLevel = index; }
 	}
 
 	public static class RenderSettings
@@ -100,7 +87,6 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static string graphicsDeviceVersion { get { return "OpenGL 2.1 stand-in"; } }
-		public static string deviceModel { get { return "Stand-in device"; } }
 	}
 
 	public static class Time
@@ -108,16 +94,14 @@ namespace UnityEngine
 		internal static double sTime, sRealtime;
 		internal static int sFrameCount;
 		internal static bool sInFixed;
-		static float sTimeScale = 1f, sFixedDelta = 0.02f;
+		static float sTimeScale = 1f;
 
-		internal static void Reset() { sTime = sRealtime = 0; sFrameCount = 0; sInFixed = false; sTimeScale = 1f; sFixedDelta = 0.02f; }
+		internal static void Reset() { sTime = sRealtime = 0; sFrameCount = 0; sInFixed = false; sTimeScale = 1f; }
 
-		public static float time { get { return (float)sTime; } }
 		public static float realtimeSinceStartup { get { return (float)sRealtime; } }
-		public static int frameCount { get { return sFrameCount; } }
 		// inside FixedUpdate the fixed step, otherwise one 0.02 s frame scaled by timeScale
-		public static float deltaTime { get { return sInFixed ? sFixedDelta : 0.02f * sTimeScale; } }
-		public static float fixedDeltaTime { get { return sFixedDelta; } set { sFixedDelta = Math.Max(value, 0.0001f); } }
+		public static float deltaTime { get { return sInFixed ? fixedDeltaTime : 0.02f * sTimeScale; } }
+		public static float fixedDeltaTime { get { return 0.02f; } }
 		public static float timeScale { get { return sTimeScale; } set { sTimeScale = Math.Max(value, 0f); } }
 	}
 
@@ -126,18 +110,10 @@ namespace UnityEngine
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
 
 		public static void Log(object message) { Engine.Print(Text(message)); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Engine.Print("Warning: " + Text(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Engine.Print("Error: " + Text(message)); }
-		public static void LogError(object message, Object context) { LogError(message); }
 
-		public static void DrawLine(Vector3 start, Vector3 end) { Engine.Print("Debug.DrawLine: " + start + " -> " + end); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { DrawLine(start, end); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { DrawLine(start, end); }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { Engine.Print("Debug.DrawLine: " + start + " -> " + end); }
 	}
 
 	// Immediate-mode GUI: buttons are "clicked" by Engine.ClickGui; text areas and labels print their text when it changes.
@@ -174,8 +150,6 @@ namespace UnityEngine
 	{
 		class Store
 		{
-			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
@@ -205,21 +179,9 @@ namespace UnityEngine
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(Prefs));
 		}
 
-		public static bool HasKey(string key) { return Prefs.ints.ContainsKey(key) || Prefs.floats.ContainsKey(key) || Prefs.strings.ContainsKey(key); }
-		public static void DeleteKey(string key) { Prefs.ints.Remove(key); Prefs.floats.Remove(key); Prefs.strings.Remove(key); Save(); }
-		public static void DeleteAll() { sStore = new Store(); Save(); }
-
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return Prefs.ints.TryGetValue(key, out int v) ? v : defaultValue; }
-		public static void SetInt(string key, int value) { DeleteOthers(key); Prefs.ints[key] = value; Save(); }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Prefs.floats.TryGetValue(key, out float v) ? v : defaultValue; }
-		public static void SetFloat(string key, float value) { DeleteOthers(key); Prefs.floats[key] = value; Save(); }
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { return Prefs.strings.TryGetValue(key, out string v) ? v : defaultValue; }
-		public static void SetString(string key, string value) { DeleteOthers(key); Prefs.strings[key] = value; Save(); }
-
-		static void DeleteOthers(string key) { Prefs.ints.Remove(key); Prefs.floats.Remove(key); Prefs.strings.Remove(key); }
+		public static bool HasKey(string key) { return Prefs.strings.ContainsKey(key); }
+		public static string GetString(string key) { return Prefs.strings.TryGetValue(key, out string v) ? v : ""; }
+		public static void SetString(string key, string value) { Prefs.strings[key] = value; Save(); }
 	}
 
 	// The sign-in stand-in: the local user is never signed in, and every request answers false.
@@ -228,8 +190,6 @@ namespace UnityEngine
 		class LocalUser : ILocalUser
 		{
 			public bool authenticated { get { return false; } }
-			public string userName { get { return ""; } }
-			public string id { get { return ""; } }
 			public void Authenticate(Action<bool> callback)
 			{
 				Engine.Print("Social: sign-in unavailable");
@@ -241,7 +201,6 @@ namespace UnityEngine
 		public static ILocalUser localUser { get { return sUser; } }
 
 		public static void ShowAchievementsUI() { Engine.Print("Social: achievements unavailable (not signed in)"); }
-		public static void ShowLeaderboardUI() { Engine.Print("Social: leaderboards unavailable (not signed in)"); }
 		public static void ReportProgress(string achievement, double progress, Action<bool> callback)
 		{
 			Engine.Print("Social: progress " + progress + " for " + achievement + " not reported (not signed in)");
@@ -260,8 +219,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		bool authenticated { get; }
-		string userName { get; }
-		string id { get; }
 		void Authenticate(Action<bool> callback);
 	}
 }

@@ -9,59 +9,27 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-	public class Texture : Object
-	{
-		public int width, height;
-	}
+	public class Texture : Object { }
 
-	public class Texture2D : Texture
-	{
-		internal Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
-
+	// nothing reads a material back: its textures and offsets are not kept
 	public class Material : Object
 	{
-		readonly Dictionary<string, Texture> pTextures = new Dictionary<string, Texture>();
-		readonly Dictionary<string, Vector2> pOffsets = new Dictionary<string, Vector2>();
-		public Color color = Color.white;
-
 		internal Material() { }
-		public Material(Material source)
-		{
-			name = source.name;
-			color = source.color;
-			pTextures = new Dictionary<string, Texture>(source.pTextures);
-			pOffsets = new Dictionary<string, Vector2>(source.pOffsets);
-		}
-
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public void SetTexture(string propertyName, Texture texture) { pTextures[propertyName] = texture; }
-		public Texture GetTexture(string propertyName) { return pTextures.TryGetValue(propertyName, out Texture t) ? t : null; }
-		public void SetTextureOffset(string propertyName, Vector2 offset) { pOffsets[propertyName] = offset; }
-		public Vector2 GetTextureOffset(string propertyName) { return pOffsets.TryGetValue(propertyName, out Vector2 o) ? o : Vector2.zero; }
+		public void SetTexture(string propertyName, Texture texture) { }
+		public void SetTextureOffset(string propertyName, Vector2 offset) { }
 	}
 
 	public class Mesh : Object { }
 
 	public class AudioClip : Object
 	{
-		internal float pLength = 1f;
 		internal AudioClip() { }
-		public float length { get { return pLength; } }
+		public float length { get { return 1f; } }
 	}
 
 	public class AnimationClip : Object
 	{
 		public float length { get { return 1f; } }
-	}
-
-	public class TextAsset : Object
-	{
-		internal string pText = "";
-		internal TextAsset() { }
-		public string text { get { return pText; } }
 	}
 
 	public static class Resources
@@ -108,8 +76,6 @@ namespace UnityEngine
 			string stem = file == null ? key : Path.Combine(Path.GetDirectoryName(file), key);
 			return Assets.Load(stem, key, type, false);
 		}
-
-		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
 	internal static class Assets
@@ -128,16 +94,7 @@ namespace UnityEngine
 				if (!blankPrefab) return null;
 				return Cached("blank:" + file, () => Build(() => new GameObject(name)));
 			}
-			return Cached(type.FullName + ":" + file, () =>
-			{
-				Object o = Blank(type, name);
-				if (o is TextAsset t)
-				{
-					if (File.Exists(file + ".txt")) t.pText = File.ReadAllText(file + ".txt");
-					else if (File.Exists(file + ".json")) t.pText = File.ReadAllText(file + ".json");
-				}
-				return o;
-			});
+			return Cached(type.FullName + ":" + file, () => Blank(type, name));
 		}
 
 		static Object Cached(string key, Func<Object> make)

@@ -16,7 +16,7 @@ namespace UnityEngine
 		public static bool QuitRequested;
 		public static List<string> Log = new List<string>();
 
-		class Invocation { internal MonoBehaviour b; internal string name; internal double time; internal float repeat; }
+		class Invocation { internal MonoBehaviour b; internal string name; internal double time; }
 
 		internal static bool sLoadingAsset, sInFrame;
 		static bool sLoadingLevel;
@@ -66,7 +66,7 @@ namespace UnityEngine
 			Assets.Reset();
 			PlayerPrefs.Reset();
 			Application.Reset();
-			Random.seed = 0;
+			Random.Reset();
 		}
 
 		public static void Frame()
@@ -303,7 +303,6 @@ namespace UnityEngine
 					foreach (GameObject go in Roots())
 						if (!go.pPersistent) DestroyNow(go, true);
 					Compact();
-					Application.sLoadedLevelName = name;
 					SceneBuilder?.Invoke(name);
 				}
 				finally { sLoadingLevel = false; }
@@ -312,19 +311,14 @@ namespace UnityEngine
 
 		// ---- Invoke ----
 
-		internal static void AddInvoke(MonoBehaviour b, string name, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour b, string name, float time)
 		{
-			sInvokes.Add(new Invocation { b = b, name = name, time = Time.sTime + time, repeat = repeat });
+			sInvokes.Add(new Invocation { b = b, name = name, time = Time.sTime + time });
 		}
 
 		internal static void CancelInvokes(MonoBehaviour b, string name)
 		{
 			sInvokes.RemoveAll(i => i.b == (object)b && (name == null || i.name == name));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour b, string name)
-		{
-			return sInvokes.Any(i => i.b == (object)b && (name == null || i.name == name));
 		}
 
 		static void RunInvokes()
@@ -333,8 +327,7 @@ namespace UnityEngine
 			foreach (Invocation inv in due)
 			{
 				if (!sInvokes.Contains(inv)) continue;
-				if (inv.repeat > 0f) inv.time += inv.repeat;
-				else sInvokes.Remove(inv);
+				sInvokes.Remove(inv);
 				if (inv.b.pDestroyed) continue;
 				if (!Messages.Call(inv.b, inv.name))
 					Print("Error: Trying to Invoke method: " + inv.b.GetType().Name + "." + inv.name + " couldn't be called.");

@@ -14,12 +14,7 @@ namespace UnityEngine
 		Transform pTransform;
 		int pLayer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true, Engine.sLoadingAsset) { }
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		internal GameObject(string name, bool active, bool asset)
 		{
@@ -86,44 +81,32 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in pComponents)
-				if (!c.pDestroyed && c.GetType().Name == type) return c;
-			return null;
-		}
 
 		public Component[] GetComponents(Type type) { return pComponents.Where(c => !c.pDestroyed && type.IsInstanceOfType(c)).ToArray(); }
 		public T[] GetComponents<T>() where T : Component { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
 
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+		public T[] GetComponentsInChildren<T>() where T : Component
 		{
 			var found = new List<Component>();
-			Collect(this, type, includeInactive, found, true);
-			return found.ToArray();
-		}
-		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
-		{
-			return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
+			Collect(this, typeof(T), found, true);
+			return found.Cast<T>().ToArray();
 		}
 		public Component GetComponentInChildren(Type type)
 		{
 			var found = new List<Component>();
-			Collect(this, type, false, found, true);
+			Collect(this, type, found, true);
 			return found.FirstOrDefault();
 		}
 		public T GetComponentInChildren<T>() where T : Component { return (T)GetComponentInChildren(typeof(T)); }
 
-		static void Collect(GameObject go, Type type, bool includeInactive, List<Component> found, bool self)
+		static void Collect(GameObject go, Type type, List<Component> found, bool self)
 		{
-			if (!self && !includeInactive && !go.activeInHierarchy) return;
+			if (!self && !go.activeInHierarchy) return;
 			found.AddRange(go.GetComponents(type));
-			foreach (Transform child in go.transform.pChildren) Collect(child.gameObject, type, includeInactive, found, false);
+			foreach (Transform child in go.transform.pChildren) Collect(child.gameObject, type, found, false);
 		}
 
 		public void SendMessage(string methodName) { Messages.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { Messages.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.Send(this, methodName, value, true, options); }
 
@@ -133,7 +116,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 	}
 
 	public class Component : Object
@@ -149,19 +131,8 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return pGameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return pGameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return pGameObject.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return pGameObject.GetComponents(type); }
-		public T[] GetComponents<T>() where T : Component { return pGameObject.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return pGameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return pGameObject.GetComponentsInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return pGameObject.GetComponentsInChildren(type, includeInactive); }
 		public T GetComponentInChildren<T>() where T : Component { return pGameObject.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type type) { return pGameObject.GetComponentInChildren(type); }
-
-		public void SendMessage(string methodName) { pGameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { pGameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { pGameObject.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { pGameObject.SendMessage(methodName, value, options); }
 
 		public Rigidbody rigidbody { get { return pGameObject.rigidbody; } }
 		public Collider collider { get { return pGameObject.collider; } }
@@ -169,7 +140,6 @@ namespace UnityEngine
 		public Animation animation { get { return pGameObject.animation; } }
 		public Camera camera { get { return pGameObject.camera; } }
 		public ParticleSystem particleSystem { get { return pGameObject.particleSystem; } }
-		public AudioSource audio { get { return pGameObject.audio; } }
 	}
 
 	public class Behaviour : Component

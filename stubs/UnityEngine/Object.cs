@@ -18,8 +18,6 @@ namespace UnityEngine
 		internal virtual string GetName() { return pName; }
 		internal virtual void SetName(string n) { pName = n; }
 
-		public int GetInstanceID() { return pId; }
-
 		public override string ToString() { return pDestroyed ? "null" : name + " (" + GetType().FullName + ")"; }
 
 		static bool IsNull(Object o) { return (object)o == null || o.pDestroyed; }
@@ -34,7 +32,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.DestroyLater(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj, true); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
@@ -42,29 +39,13 @@ namespace UnityEngine
 			if (go != null) go.transform.root.gameObject.pPersistent = true;
 		}
 
-		public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			var found = new List<Object>();
-			foreach (GameObject go in Engine.SceneObjects())
-			{
-				if (!go.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(go)) found.Add(go);
-				foreach (Component c in go.pComponents)
-					if (type.IsInstanceOfType(c) && !c.pDestroyed) found.Add(c);
-			}
-			return found.ToArray();
-		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
-
 		public static Object Instantiate(Object original)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
 			if (src == null)
 			{
-				Object copy = original is Material m ? new Material(m) : original.MemberwiseCloneObject();
+				Object copy = original.MemberwiseCloneObject();
 				copy.name = original.name + "(Clone)";
 				return copy;
 			}
@@ -75,14 +56,6 @@ namespace UnityEngine
 				if (pair.Value is Component c && !(c is Transform)) RemapFields(c, map);
 			Engine.Activate(root);
 			return map[original];
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object o = Instantiate(original);
-			GameObject go = o as GameObject ?? (o as Component)?.gameObject;
-			if (go != null) { go.transform.position = position; go.transform.rotation = rotation; }
-			return o;
 		}
 
 		internal Object MemberwiseCloneObject()

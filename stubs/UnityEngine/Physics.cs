@@ -5,12 +5,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14,
+		FreezePositionY = 4, FreezePositionZ = 8,
 		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126
 	}
 
@@ -24,11 +22,7 @@ namespace UnityEngine
 			Array.Copy(n, sNames, n.Length);
 		}
 
-		public int value;
-		public static implicit operator int(LayerMask m) { return m.value; }
-		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 		public static int NameToLayer(string layerName) { return Array.IndexOf(sNames, layerName); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? sNames[layer] ?? "" : ""; }
 	}
 
 	public class Collider : Component
@@ -76,32 +70,15 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
 		public float mass = 1f;
-		public float drag;
-		public float angularDrag = 0.05f;
 		public bool useGravity = true;
 		public bool isKinematic;
 		public RigidbodyConstraints constraints;
-		internal Vector3 pAccel, pDeltaV;
-		internal Vector3? pMoveTo;
+		internal Vector3 pAccel;
 
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z), ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			switch (mode)
-			{
-				case ForceMode.Force: pAccel += force / mass; break;
-				case ForceMode.Acceleration: pAccel += force; break;
-				case ForceMode.Impulse: pDeltaV += force / mass; break;
-				default: pDeltaV += force; break;
-			}
-		}
-		public void MovePosition(Vector3 position) { pMoveTo = position; }
+		public void AddForce(Vector3 force) { pAccel += force / mass; }
 
 		internal bool Frozen(int axis) { return ((int)constraints & (2 << axis)) != 0; }
 	}
@@ -109,24 +86,16 @@ namespace UnityEngine
 	public struct ContactPoint
 	{
 		internal Vector3 pPoint, pNormal;
-		internal Collider pThis, pOther;
 		public Vector3 point { get { return pPoint; } }
 		public Vector3 normal { get { return pNormal; } }
-		public Collider thisCollider { get { return pThis; } }
-		public Collider otherCollider { get { return pOther; } }
 	}
 
 	public class Collision
 	{
 		internal ContactPoint[] pContacts;
 		internal Collider pCollider;
-		internal Vector3 pRelativeVelocity;
 		public ContactPoint[] contacts { get { return pContacts; } }
-		public Collider collider { get { return pCollider; } }
 		public GameObject gameObject { get { return pCollider.gameObject; } }
-		public Transform transform { get { return pCollider.transform; } }
-		public Rigidbody rigidbody { get { return pCollider.attachedRigidbody; } }
-		public Vector3 relativeVelocity { get { return pRelativeVelocity; } }
 	}
 
 	public struct RaycastHit
@@ -135,8 +104,6 @@ namespace UnityEngine
 		public float distance { get; set; }
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
-		public Collider collider { get { return pCollider; } }
-		public Rigidbody rigidbody { get { return pCollider != null ? pCollider.attachedRigidbody : null; } }
 		public Transform transform
 		{
 			get
@@ -150,12 +117,10 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2);
-		public const int AllLayers = -1;
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
 		struct Box { internal Collider c; internal Vector3 min, max; }
-		class Contact { internal Collider a, b; internal Vector3 normal, point, relVel; }
+		class Contact { internal Collider a, b; internal Vector3 normal, point; }
 
 		const float Eps = 1e-4f;
 		static Dictionary<(int, int), Contact> sTouching = new Dictionary<(int, int), Contact>();
@@ -216,15 +181,15 @@ namespace UnityEngine
 			{
 				Contact k = pair.Value;
 				string msg = sTouching.ContainsKey(pair.Key) ? "OnCollisionStay" : "OnCollisionEnter";
-				SendCollision(msg, k.a, k.b, k.normal, k.point, k.relVel);
-				SendCollision(msg, k.b, k.a, Flip(k.normal), k.point, -k.relVel);
+				SendCollision(msg, k.a, k.b, k.normal, k.point);
+				SendCollision(msg, k.b, k.a, Flip(k.normal), k.point);
 			}
 			foreach (var pair in sTouching)
 				if (!contacts.ContainsKey(pair.Key) && Alive(pair.Value.a) && Alive(pair.Value.b))
 				{
 					Contact k = pair.Value;
-					SendCollision("OnCollisionExit", k.a, k.b, k.normal, k.point, k.relVel);
-					SendCollision("OnCollisionExit", k.b, k.a, Flip(k.normal), k.point, -k.relVel);
+					SendCollision("OnCollisionExit", k.a, k.b, k.normal, k.point);
+					SendCollision("OnCollisionExit", k.b, k.a, Flip(k.normal), k.point);
 				}
 			sTouching = contacts;
 			foreach (var pair in triggers)
@@ -244,20 +209,17 @@ namespace UnityEngine
 		{
 			Transform t = rb.transform;
 			Vector3 start = t.position, pos = start;
-			if (rb.pMoveTo.HasValue) { pos = rb.pMoveTo.Value; rb.pMoveTo = null; }
 			if (rb.isKinematic)
 			{
-				rb.pAccel = rb.pDeltaV = Vector3.zero;
+				rb.pAccel = Vector3.zero;
 				t.position = pos;
 				return;
 			}
 			Vector3 v = rb.velocity;
 			if (rb.useGravity) v += gravity * dt;
-			v += rb.pAccel * dt + rb.pDeltaV;
-			rb.pAccel = rb.pDeltaV = Vector3.zero;
-			if (rb.drag > 0f) v *= Mathf.Clamp01(1f - rb.drag * dt);
+			v += rb.pAccel * dt;
+			rb.pAccel = Vector3.zero;
 			for (int i = 0; i < 3; i++) if (rb.Frozen(i)) v[i] = 0f;
-			Vector3 relVel = v;
 
 			var solid = own.Where(b => !b.c.isTrigger).ToList();
 			var walls = others.Where(b => !b.c.isTrigger).ToList();
@@ -281,7 +243,7 @@ namespace UnityEngine
 						if (d > 0f) { pos[axis] -= (pos + offMax[i])[axis] - w.min[axis]; n[axis] = -1f; }
 						else { pos[axis] += w.max[axis] - (pos + offMin[i])[axis]; n[axis] = 1f; }
 						if (v[axis] * d > 0f) v[axis] = 0f;
-						AddContact(contacts, solid[i].c, w.c, n, pos + offMin[i], pos + offMax[i], w, relVel);
+						AddContact(contacts, solid[i].c, w.c, n, pos + offMin[i], pos + offMax[i], w);
 					}
 			}
 			// anything still overlapping: push out along the free axis of least penetration
@@ -304,13 +266,13 @@ namespace UnityEngine
 					Vector3 n = Vector3.zero;
 					n[best] = Math.Sign(push);
 					if (v[best] * push < 0f) v[best] = 0f;
-					AddContact(contacts, solid[i].c, w.c, n, pos + offMin[i], pos + offMax[i], w, relVel);
+					AddContact(contacts, solid[i].c, w.c, n, pos + offMin[i], pos + offMax[i], w);
 				}
 			rb.velocity = v;
 			t.position = pos;
 		}
 
-		static void AddContact(Dictionary<(int, int), Contact> contacts, Collider a, Collider b, Vector3 n, Vector3 amin, Vector3 amax, Box w, Vector3 relVel)
+		static void AddContact(Dictionary<(int, int), Contact> contacts, Collider a, Collider b, Vector3 n, Vector3 amin, Vector3 amax, Box w)
 		{
 			var key = Key(a, b);
 			if (contacts.ContainsKey(key)) return;
@@ -320,9 +282,7 @@ namespace UnityEngine
 				if (n[i] != 0f) p[i] = n[i] > 0f ? w.max[i] : w.min[i];
 				else p[i] = (Math.Max(amin[i], w.min[i]) + Math.Min(amax[i], w.max[i])) * 0.5f;
 			}
-			Rigidbody other = b.attachedRigidbody;
-			if (other != null) relVel -= other.velocity;
-			contacts[key] = new Contact { a = a, b = b, normal = n, point = p, relVel = relVel };
+			contacts[key] = new Contact { a = a, b = b, normal = n, point = p };
 		}
 
 		// to the collider's object and, when it differs, the object of its rigidbody
@@ -333,13 +293,12 @@ namespace UnityEngine
 			if (rb != null && rb.gameObject != c.gameObject) yield return rb.gameObject;
 		}
 
-		static void SendCollision(string msg, Collider self, Collider other, Vector3 normal, Vector3 point, Vector3 relVel)
+		static void SendCollision(string msg, Collider self, Collider other, Vector3 normal, Vector3 point)
 		{
 			var col = new Collision
 			{
 				pCollider = other,
-				pRelativeVelocity = relVel,
-				pContacts = new[] { new ContactPoint { pPoint = point, pNormal = normal, pThis = self, pOther = other } }
+				pContacts = new[] { new ContactPoint { pPoint = point, pNormal = normal } }
 			};
 			foreach (GameObject go in Receivers(self).ToArray()) SendAll(go, msg, col);
 		}
@@ -358,25 +317,9 @@ namespace UnityEngine
 				if (!b.pDestroyed && b.pAwoken) Messages.Call(b, msg, arg, true);
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction)
-		{
-			return Raycast(origin, direction, out RaycastHit hit, Mathf.Infinity, DefaultRaycastLayers);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance)
-		{
-			return Raycast(origin, direction, out RaycastHit hit, distance, DefaultRaycastLayers);
-		}
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask)
 		{
 			return Raycast(origin, direction, out RaycastHit hit, distance, layerMask);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return Raycast(origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
-		{
-			return Raycast(origin, direction, out hitInfo, distance, DefaultRaycastLayers);
 		}
 
 		// the nearest enabled solid box in the mask; boxes holding the origin are not hit

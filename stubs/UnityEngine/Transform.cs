@@ -5,8 +5,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform pParent;
@@ -18,7 +16,6 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return pLocalPosition; } set { pLocalPosition = value; } }
 		public Quaternion localRotation { get { return pLocalRotation; } set { pLocalRotation = value; } }
 		public Vector3 localScale { get { return pLocalScale; } set { pLocalScale = value; } }
-		public Vector3 localEulerAngles { get { return pLocalRotation.eulerAngles; } set { pLocalRotation = Quaternion.Euler(value); } }
 
 		public Vector3 position
 		{
@@ -32,10 +29,6 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return pParent == null ? pLocalScale : Vector3.Scale(pParent.lossyScale, pLocalScale); } }
-
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 
 		public Transform parent
 		{
@@ -92,40 +85,16 @@ namespace UnityEngine
 			q = Quaternion.Inverse(pLocalRotation) * (q - pLocalPosition);
 			return new Vector3(Div(q.x, pLocalScale.x), Div(q.y, pLocalScale.y), Div(q.z, pLocalScale.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-		public void Translate(Vector3 t) { Translate(t, Space.Self); }
-		public void Translate(Vector3 t, Space space) { position += space == Space.Self ? rotation * t : t; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+		public void Rotate(Vector3 axis, float angle) { pLocalRotation = pLocalRotation * Quaternion.AngleAxis(angle, axis); }
 
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-		public void Rotate(Vector3 eulers, Space space) { Apply(Quaternion.Euler(eulers), space); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space space) { Apply(Quaternion.AngleAxis(angle, axis), space); }
-
-		void Apply(Quaternion q, Space space)
-		{
-			if (space == Space.Self) pLocalRotation = pLocalRotation * q;
-			else rotation = q * rotation;
-		}
-
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
 		// Unity 4's old form: about an axis through the object's own position, in world space.
 		public void RotateAround(Vector3 axis, float angle) { rotation = Quaternion.AngleAxis(angle, axis) * rotation; }
 
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 d = worldPosition - position;
-			if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d, worldUp);
+			if (d.sqrMagnitude > 1e-10f) rotation = Quaternion.LookRotation(d);
 		}
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 	}
 }
