@@ -1,7 +1,7 @@
 // Stand-in for EasyTouch 3's gesture events; the host raises them in place of a touch screen.
 public class EasyTouch
 {
-	public enum SwipeType { None, Left, Right, Up, Down, Other }
+	public enum SwipeType { None, Left, Right, Up, Down }
 
 	public delegate void SwipeHandler(Gesture gesture);
 	public delegate void SimpleTapHandler(Gesture gesture);
@@ -40,10 +40,5 @@ public class EasyTouch
 	public static void RaiseLongTap()
 	{
 		if (sEnabled && On_LongTap != null) On_LongTap(new Gesture());
-	}
-
-	public static void RaiseTouchDown()
-	{
-		if (sEnabled && On_TouchDown != null) On_TouchDown(new Gesture());
 	}
 }

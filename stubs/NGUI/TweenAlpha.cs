@@ -6,21 +6,9 @@ public class TweenAlpha : UITweener
 	public float from = 1f;
 	public float to = 1f;
 
-	float mAlpha = 1f;
-
-	public float alpha
-	{
-		get { return mAlpha; }
-		set
-		{
-			mAlpha = value;
-			UIWidget widget = GetComponent<UIWidget>();
-			if (widget != null) widget.color.a = value;
-		}
-	}
-
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
-		alpha = Mathf.Lerp(from, to, factor);
+		UIWidget widget = GetComponent<UIWidget>();
+		if (widget != null) widget.color.a = Mathf.Lerp(from, to, factor);
 	}
 }

@@ -3,7 +3,6 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public float delay = 0f;
 	public float duration = 1f;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
@@ -28,9 +27,8 @@ public abstract class UITweener : MonoBehaviour
 		if (!mStarted)
 		{
 			mStarted = true;
-			mStartTime = time + delay;
+			mStartTime = time;
 		}
-		if (time < mStartTime) return;
 
 		mFactor += amountPerDelta * mDirection * (time - Mathf.Max(mLastTime, mStartTime));
 		mLastTime = time;

@@ -25,19 +25,6 @@ public static class Unibiller
 		Engine.Print("Unibill: initialised");
 	}
 
-	public static void initiatePurchase(string purchasableId)
-	{
-		foreach (PurchasableItem item in mItems)
-		{
-			if (item.Id == purchasableId)
-			{
-				initiatePurchase(item);
-				return;
-			}
-		}
-		Engine.Print("Unibill: unknown item " + purchasableId);
-	}
-
 	public static void initiatePurchase(PurchasableItem item)
 	{
 		if (mInitialised && mCompleteNextPurchase)
