@@ -13,7 +13,8 @@ public class EasyTouch
 	public static event SimpleTapHandler On_SimpleTap;
 	public static event DoubleTapHandler On_DoubleTap;
 	public static event LongTapHandler On_LongTap;
-	public static event TouchDownHandler On_TouchDown;
+	// no touch goes down without a screen, so its handlers are not kept
+	public static event TouchDownHandler On_TouchDown { add { } remove { } }
 
 	static bool sEnabled = true;
 
