@@ -42,7 +42,8 @@ namespace UnityEngine
 
 		internal static void Press(string key, bool down)
 		{
-			KeyCode k = ToKeyCode(key);
+			KeyCode k;
+			try { k = ToKeyCode(key); } catch (ArgumentException e) { Engine.Print(e.Message); return; }
 			if (down) { if (sHeld.Add(k)) sPendingDown.Add(k); }
 			else if (sHeld.Remove(k)) sPendingUp.Add(k);
 		}
@@ -51,7 +52,7 @@ namespace UnityEngine
 		static KeyCode ToKeyCode(string name)
 		{
 			if (sNames.TryGetValue(name, out KeyCode k)) return k;
-			if (!char.IsDigit(name[0]) && Enum.TryParse(name, true, out k)) return k;
+			if (name.Length > 0 && !char.IsDigit(name[0]) && Enum.TryParse(name, true, out k)) return k;
 			throw new ArgumentException("Input Key named: " + name + " is unknown");
 		}
 
