@@ -7,8 +7,8 @@ using UnityEngine.SocialPlatforms.GameCenter;
 /// </summary>
 public static class iOSGameCenter
 {
-	// Not known from the code; named after the pattern of the in-app product ids.
-	private const string cLeaderboardId = "com.jalrira.rhinorushstampede.distance";
+	// Not known from the code.
+	private const string cLeaderboardId = "distance";
 
 	public static void Initialize()
 	{
