@@ -129,7 +129,7 @@ namespace Host {
 
 		// What NGUI does when the object is clicked or pressed: the message goes to every script on it.
 		void Send(string aName, string aMessage, object aValue) {
-			GameObject target = FindActive(aName);
+			GameObject target = GameObject.Find(aName);
 			if (target == null) {
 				Engine.Print("Host: no active object named " + aName);
 				return;
@@ -163,16 +163,6 @@ namespace Host {
 			}
 			EasyTouch.RaiseSwipe(swipe);
 			Frames(1);
-		}
-
-		/// <summary>The first active object of that name, or null.</summary>
-		public GameObject FindActive(string aName) {
-			foreach (GameObject go in Engine.AllObjects()) {
-				if (go.name == aName && go.activeInHierarchy) {
-					return go;
-				}
-			}
-			return null;
 		}
 
 		/// <summary>

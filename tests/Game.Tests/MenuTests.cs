@@ -1,5 +1,4 @@
 using System.IO;
-using Host;
 using UnityEngine;
 using Xunit;
 
@@ -11,9 +10,9 @@ public class MenuTests : GameTest
 		File.WriteAllText(Path.Combine(aFolder, "Save.json"), "{\"Globals\":" + aGlobals + "}");
 	}
 
-	static string Sprite(HostSession aGame, string aButton)
+	static string Sprite(string aButton)
 	{
-		return aGame.FindActive(aButton).GetComponent<UISprite>().spriteName;
+		return GameObject.Find(aButton).GetComponent<UISprite>().spriteName;
 	}
 
 	[Fact]
@@ -77,14 +76,14 @@ public class MenuTests : GameTest
 		Run("click SFXToggleButton");
 		Assert.False(Data.sfx);
 		Assert.True(Logged("Audio: play Interface/Select (muted)"));
-		Assert.Equal("BtnSfxMuted", Sprite(Game, "SFXToggleButton"));
+		Assert.Equal("BtnSfxMuted", Sprite("SFXToggleButton"));
 
 		Run("click QualityToggleButton", "click FullScreenButton", "click InterfaceSwitchButton");
 		Assert.False(Data.highDetails);
 		Assert.Equal(0, QualitySettings.GetQualityLevel());
-		Assert.Equal("BtnNormalQuality", Sprite(Game, "QualityToggleButton"));
+		Assert.Equal("BtnNormalQuality", Sprite("QualityToggleButton"));
 		Assert.True(Screen.fullScreen);
-		Assert.Equal("BtnWindowed", Sprite(Game, "FullScreenButton"));
+		Assert.Equal("BtnWindowed", Sprite("FullScreenButton"));
 		Assert.Equal("Dash", Scripts.interfaceScript.interfaceLeftButtonText.GetComponent<UILabel>().text);
 		bool music = Data.music;
 
@@ -94,7 +93,7 @@ public class MenuTests : GameTest
 		Assert.False(Data.sfx);
 		Assert.False(Data.highDetails);
 		Assert.True(GameData.switchControls);
-		Assert.Equal("BtnSfxMuted", Sprite(Game, "SFXToggleButton"));
+		Assert.Equal("BtnSfxMuted", Sprite("SFXToggleButton"));
 
 		Run("click SFXToggleButton");
 		Assert.True(Data.sfx);

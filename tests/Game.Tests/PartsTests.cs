@@ -88,7 +88,7 @@ public class PartsTests : GameTest
 	public void DebugOverrideStartsTheMenuOrTheInterface()
 	{
 		Start("PC", "wait 1");
-		DebugOverride debug = Game.FindActive("DebugOverride").GetComponent<DebugOverride>();
+		DebugOverride debug = GameObject.Find("DebugOverride").GetComponent<DebugOverride>();
 		Assert.True(Active("Menu") && Active("Interface"));
 		Assert.False(Active("InterfacePanel"));
 

@@ -45,7 +45,7 @@ public class RideTests : GameTest
 		Assert.Equal("Hippo", Player.SideKickSetting);
 		Assert.True(Logged("Audio: play Player/HippoSpawn"));
 		Assert.Equal("Hippo joins you!", Label("SpriteLabel"));
-		Assert.NotNull(Game.FindActive("Jungle_Hippo_01_Prefab"));
+		Assert.NotNull(GameObject.Find("Jungle_Hippo_01_Prefab"));
 		RunWhile(Player.isSideKickActive);
 		Assert.True(Logged("Audio: play Player/HippoDeath"));
 		Assert.True(Player.alive);
@@ -142,7 +142,7 @@ public class RideTests : GameTest
 		Assert.Equal(aTries, Engine.Log.FindAll(l => l == "Audio: play Misc/WingsActivate").Count);
 		Assert.Equal(aTries == 2, Player.alive);
 		Assert.Equal("none", Player.pGadgetSetting);
-		Assert.Null(Game.FindActive("Wings_Prefab(Clone)"));
+		Assert.Null(GameObject.Find("Wings_Prefab(Clone)"));
 	}
 
 	// Bought together with the Superman boost: the rhino flies at 13 m over the boost tiles' fruit at 5 m, which
@@ -189,7 +189,7 @@ public class RideTests : GameTest
 		Assert.False(Player.alive);
 		Run("wait 4", "click ResultsStartGameButton", "wait 1");
 		Assert.True(Logged("Audio: stop UFOActive"));
-		Assert.Null(Game.FindActive("UFO_Prefab(Clone)"));
+		Assert.Null(GameObject.Find("UFO_Prefab(Clone)"));
 		Assert.Equal("none", GameData.gadgetSetting);
 	}
 
