@@ -14,9 +14,6 @@ public class InputManager {
 		pGetters.Add(new KeyboardInputGetter(Data.Shared["Input"].d["Keyboard"].d));
 		if(Data.platform == "iOS" || Data.platform == "Android") {
 			pGetters.Add(new TouchInputGetter(Data.Shared["Input"].d["Touch"].d));
-			// LevelScript turns gestures on only when usesTouch was set before, which the getter
-			// above does for the first time.
-			Options.EnableTouch();
 		}
 	}
 
