@@ -8,5 +8,7 @@ public abstract class InputGetter {
 
 	public abstract float GetAction(string anAction);
 
-	public abstract void Reset();
+	// Nothing calls it; TouchInputGetter overrides it.
+	public virtual void Reset() {
+	}
 }

@@ -59,10 +59,4 @@ public class KeyboardInputGetter : InputGetter {
 		}
 		return 0f;
 	}
-
-	public override void Reset() {
-		foreach(string tAction in pActions) {
-			pValues[tAction] = 0f;
-		}
-	}
 }
