@@ -31,9 +31,7 @@ public class MedalsManager {
 			if(Data.platform == "iOS") {
 				iOSGameCenter.ReportAchievement(aMedalId);
 			}
-			if(Scripts.interfaceScript != null) {
-				Scripts.interfaceScript.interfacePanelScript.AwardTrophy(aMedalId);
-			}
+			Scripts.interfaceScript.interfacePanelScript.AwardTrophy(aMedalId);
 		}
 	}
 }
