@@ -104,7 +104,8 @@ namespace Host {
 			GameObject creditsPanel = Panel(anchor, "CreditsPanel");
 			ifs.creditsPanel = creditsPanel;
 			Label(creditsPanel, "CreditsLabel", "CreditsText");
-			Button(creditsPanel, "BrandingJalriRa");
+			// The maker's logo, without a text.
+			Button(creditsPanel, "BrandingJalriRa", false);
 			Button(creditsPanel, "CreditsBackButton");
 			Button(creditsPanel, "CreditsCancelButton");
 			Button(creditsPanel, "BackButton");
