@@ -100,13 +100,13 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					object v = f.GetValue(c);
-					object nv = Remap(v, f.FieldType, map);
+					object nv = Remap(v, map);
 					if (!ReferenceEquals(v, nv)) f.SetValue(c, nv);
 				}
 			}
 		}
 
-		static object Remap(object v, Type type, Dictionary<Object, Object> map)
+		static object Remap(object v, Dictionary<Object, Object> map)
 		{
 			if (v == null) return null;
 			if (v is Object o) return map.TryGetValue(o, out Object n) ? n : o;
@@ -114,7 +114,7 @@ namespace UnityEngine
 			{
 				var copy = (Array)a.Clone();
 				if (a.Rank == 1 && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
-					for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), null, map), i);
+					for (int i = 0; i < copy.Length; i++) copy.SetValue(Remap(copy.GetValue(i), map), i);
 				return copy;
 			}
 			Type vt = v.GetType();
@@ -124,7 +124,7 @@ namespace UnityEngine
 				if (g == typeof(List<>))
 				{
 					var list = (IList)Activator.CreateInstance(vt);
-					foreach (object e in (IList)v) list.Add(Remap(e, null, map));
+					foreach (object e in (IList)v) list.Add(Remap(e, map));
 					return list;
 				}
 				if (g == typeof(Dictionary<,>))
