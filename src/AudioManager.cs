@@ -14,10 +14,6 @@ public class AudioManager : MonoBehaviour {
 	private bool pMusicMuted;
 
 	void Awake() {
-		if(Scripts.audioManager != null && Scripts.audioManager != this) {
-			Destroy(gameObject);
-			return;
-		}
 		Scripts.audioManager = this;
 		DontDestroyOnLoad(gameObject);
 	}
