@@ -10,7 +10,6 @@ public class KeyboardInputGetter : InputGetter {
 
 	Dictionary<string, string> pKeys;
 	Dictionary<string, float> pValues;
-	List<string> pActions;
 
 	public KeyboardInputGetter(Dictionary<string, DicEntry> anInputParameters) {
 		pKeys = new Dictionary<string, string>();
@@ -23,7 +22,6 @@ public class KeyboardInputGetter : InputGetter {
 			pKeys.Add(pair.Key, pair.Value.s);
 			pValues.Add(pair.Key, 0f);
 		}
-		pActions = new List<string>(pKeys.Keys);
 	}
 
 	string Switched(string anAction) {
@@ -40,7 +38,7 @@ public class KeyboardInputGetter : InputGetter {
 	}
 
 	public override void UpdateInput() {
-		foreach(string tAction in pActions) {
+		foreach(string tAction in pKeys.Keys) {
 			string tKeyAction = Switched(tAction);
 			bool tHeld = pKeys.ContainsKey(tKeyAction) && Input.GetKey(pKeys[tKeyAction]);
 			if(tAction == Switched("Jump") && Scripts.interfaceScript.leftButtonHeldHACK) {
