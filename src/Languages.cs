@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Language start-up: the strings of the chosen language and the font substitutes.
@@ -6,10 +7,19 @@ using System.Collections.Generic;
 public static class Languages
 {
 	/// <summary>
-	/// Nothing to load yet: this runs in the Loading scene, and the Level scene's Localization loads the
-	/// chosen language (PlayerPrefs "Language", else its starting language) in its own Awake.
+	/// Loads the chosen language (PlayerPrefs "Language", else the starting language) into the live
+	/// Localization. Without one, Localization applies the same choice in its own Awake.
 	/// </summary>
 	public static void Init() {
+		Localization localization = Localization.instance;
+		if (localization == null) {
+			return;
+		}
+		string language = localization.startingLanguage;
+		if (PlayerPrefs.HasKey("Language")) {
+			language = PlayerPrefs.GetString("Language");
+		}
+		localization.currentLanguage = language;
 	}
 
 	/// <summary>
