@@ -339,7 +339,10 @@ public class GameData
 		Globals["StarPiece"].i = starPiece = player.starPieces;
 		Globals["MiniStarPiece"].i = miniStarPiece = player.starMiniPieces;
 		
+		Globals["SideKick"].s = sidekickSetting;
 		Globals["HatSetting"].s = hatSetting;
+		Globals["GadgetSetting"].s = gadgetSetting;
+		Globals["BoostSetting"].s = boostSetting;
 		
 		pCurrency = Globals["Currency"].d;
 		// While ResetSaveData is set, or no player script exists, the stored currency is kept

@@ -11,7 +11,7 @@ public class SaveTests : GameTest
 		Start("PC", "wait 1", "click SFXToggleButton", "click QualityToggleButton", "click InterfaceSwitchButton",
 			"click MenuPlayButton", "wait 4");
 		PlayerController player = GameData.player.playerScript;
-		player.scorePickup("Score", 12, "Banana");
+		player.scorePickup("Score", 22, "Banana");
 		player.scorePickup("StarPiece", 5, "StarPiece");
 		player.PlayerTransform.position = new Vector3(GameData.player.distance, -3f, 0f);
 		Run("wait 3");
@@ -24,12 +24,17 @@ public class SaveTests : GameTest
 		Assert.True(GameData.switchControls);
 		Assert.False(Data.music || Data.sfx || Data.highDetails);
 		Assert.True(Logged("Audio: music Menu (muted)"));
-		// A hat bought (the shop's welcome undoes the first selection after it opens).
-		Run("click MenuShopButton", "click ShopBuyButtonCap", "click ShopBuyButtonCap", "click ShopConfirmButton", "click ShopHomeButton");
+		// A hat bought (the shop's welcome undoes the first selection after it opens), and the wings.
+		Run("click MenuShopButton", "click ShopBuyButtonCap", "click ShopBuyButtonCap", "click ShopConfirmButton",
+			"click ShopBuyButtonWings", "click ShopConfirmButton", "click ShopHomeButton");
 
 		Restart();
-		Assert.Equal(12 - 5, GameData.player.playerScript.getMoney("Banana"));
+		Assert.Equal(22 - 5 - 10, GameData.player.playerScript.getMoney("Banana"));
 		Assert.Equal(new[] { "Cap" }, GameData.boughtHats);
+		// The wings come back and are handed out in the first run.
+		Run("click MenuPlayButton", "wait 2");
+		Assert.True(GameData.player.playerScript.getGadgetScript() != null);
+		Run("click PauseButton", "click QuitButton", "click ConfirmationYesButton", "wait 1");
 
 		// Debug builds wipe the progress when the credits open; a later save must not bring it back.
 		Data.debug = true;
