@@ -1,8 +1,6 @@
+// Stand-in for the SelriVo branding partner's SDK start-up: prints that it started; nothing else is done.
 using UnityEngine;
 
-/// <summary>
-/// Start-up hook for the SelriVo branding partner.
-/// </summary>
 public static class SelriVoScript
 {
 	public static void Initialize()

@@ -1,8 +1,6 @@
+// Stand-in for the QuavaBex branding partner's SDK start-up: prints that it started; nothing else is done.
 using UnityEngine;
 
-/// <summary>
-/// Start-up hook for the QuavaBex branding partner.
-/// </summary>
 public static class QuavaBex
 {
 	public static void Initialize()
