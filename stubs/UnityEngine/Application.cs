@@ -47,13 +47,18 @@ namespace UnityEngine
 	public static class Screen
 	{
 		static int sWidth, sHeight;
-		public static bool fullScreen;
+		static bool sFullScreen;
 
-		internal static void Reset() { sWidth = 1280; sHeight = 720; fullScreen = false; }
+		internal static void Reset() { sWidth = 1280; sHeight = 720; sFullScreen = false; }
 		static Screen() { Reset(); }
 
 		public static int width { get { return sWidth; } }
 		public static int height { get { return sHeight; } }
+		public static bool fullScreen
+		{
+			get { return sFullScreen; }
+			set { sFullScreen = value; Engine.Print("Screen.fullScreen: " + value); }
+		}
 		public static Resolution currentResolution { get { return new Resolution(); } }
 	}
 
@@ -61,7 +66,7 @@ namespace UnityEngine
 	{
 		internal static int sLevel = 3;
 		public static int GetQualityLevel() { return sLevel; }
-		public static void SetQualityLevel(int index) { sLevel = index; }
+		public static void SetQualityLevel(int index) { sLevel = index; Engine.Print("QualitySettings.SetQualityLevel: " + index); }
 	}
 
 	public static class RenderSettings
