@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public static class Loader {
 
 	// Seconds before a spawned particle effect removes itself.
-	const float cParticleLifetime = 2f;
+	const float pParticleLifetime = 2f;
 
 	// Open bundles by folder, so a different data folder opens them anew.
 	static Dictionary<string, AssetBundle> pBundles = new Dictionary<string, AssetBundle>();
@@ -125,6 +125,6 @@ public static class Loader {
 		} else if(LevelScript.effectGroup != null) {
 			tEffect.transform.parent = LevelScript.effectGroup.transform;
 		}
-		Object.Destroy(tEffect, cParticleLifetime);
+		Object.Destroy(tEffect, pParticleLifetime);
 	}
 }

@@ -8,7 +8,7 @@ using UnityEngine.SocialPlatforms.GameCenter;
 public static class iOSGameCenter
 {
 	// Not known from the code.
-	private const string cLeaderboardId = "distance";
+	private const string pLeaderboardId = "distance";
 
 	public static void Initialize()
 	{
@@ -43,7 +43,7 @@ public static class iOSGameCenter
 	{
 		if (Social.localUser.authenticated)
 		{
-			Social.ReportScore(aDistance, cLeaderboardId, OnResult);
+			Social.ReportScore(aDistance, pLeaderboardId, OnResult);
 		}
 	}
 
