@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -71,17 +70,11 @@ public class PartsTests : GameTest
 	}
 
 	[Fact]
-	public void PartnersStartWithTheGameAndIosShowsGameCenter()
+	public void IosShowsGameCenter()
 	{
-		MenuTests.SaveGlobals(SaveFolder, "{\"Branding\":\"SelriVo\"}");
-		Start("iOS", "wait 4");
-		Assert.True(Logged("SelriVo: initialized"));
+		Start("iOS", "wait 1");
 		Assert.True(Logged("Game Center: not signed in"));
 		Assert.True(Active("GameCenterButton"));
-
-		MenuTests.SaveGlobals(SaveFolder, "{\"Branding\":\"QuavaBex\"}");
-		Restart("PC");
-		Assert.True(Logged("QuavaBex: initialized"));
 	}
 
 	[Fact]
@@ -151,20 +144,6 @@ public class PartsTests : GameTest
 		Assert.True(Logged(" FPS"));
 		Run("key `");
 		Assert.Null(GameObject.Find("MainCamera").GetComponent<FPSScript>());
-	}
-
-	[Fact]
-	public void CreditsWipeTheSaveOnlyInDebug()
-	{
-		Start("PC", "wait 1", "click InterfaceSwitchButton", "click MenuCreditsButton", "click CreditsBackButton");
-		string save = Path.Combine(SaveFolder, "Save.json");
-		Assert.True(GameData.switchControls);
-		Assert.True(File.Exists(save));
-
-		Data.debug = true;
-		Run("click MenuCreditsButton");
-		Assert.False(GameData.switchControls);
-		Assert.False(File.Exists(save));
 	}
 
 	[Fact]

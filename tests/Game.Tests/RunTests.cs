@@ -199,7 +199,7 @@ public class RunTests : GameTest
 		Run("click ResultsStartGameButton", "wait 4");
 		Assert.True(Player.alive);
 		Assert.True(Rhino.position.x > 5f);
-		Assert.False(Active("ResultsPanel"));
+		Assert.False(Active("ResultsPanel") || Active("GameOverPanel"));
 		Assert.True(Active("InterfacePanel"));
 		Assert.Equal(53f, GameObject.Find("Shared_Object_TutorialSignSmall(Clone)").transform.position.x);
 		Assert.Equal("53m", GameObject.Find("Shared_Object_TutorialSignSmall(Clone)/DistanceLabel").GetComponent<UILabel>().text);

@@ -6,10 +6,10 @@ public class SaveTests : GameTest
 	[Fact]
 	public void ProgressComesBackAtTheNextStartAndResetReturnsTheDefaults()
 	{
-		// Options (sound effects also switch the music off) and switched controls; then a run with fruit and a star
-		// piece picked up, which ends in a fall.
+		// Options (sound effects also switch the music off) and switched controls, the credits (which wipe nothing
+		// outside debug builds); then a run with fruit and a star piece picked up, which ends in a fall.
 		Start("PC", "wait 1", "click SFXToggleButton", "click QualityToggleButton", "click InterfaceSwitchButton",
-			"click MenuPlayButton", "wait 4");
+			"click MenuCreditsButton", "click CreditsBackButton", "click MenuPlayButton", "wait 4");
 		PlayerController player = GameData.player.playerScript;
 		player.scorePickup("Score", 22, "Banana");
 		player.scorePickup("StarPiece", 5, "StarPiece");
@@ -24,9 +24,9 @@ public class SaveTests : GameTest
 		Assert.True(GameData.switchControls);
 		Assert.False(Data.music || Data.sfx || Data.highDetails);
 		Assert.True(Logged("Audio: music Menu (muted)"));
-		// A hat bought (the shop's welcome undoes the first selection after it opens), and the wings.
-		Run("click MenuShopButton", "click ShopBuyButtonCap", "click ShopBuyButtonCap", "click ShopConfirmButton",
-			"click ShopBuyButtonWings", "click ShopConfirmButton", "click ShopHomeButton");
+		// A hat and the wings bought.
+		Run("click MenuShopButton", "click ShopBuyButtonCap", "click ShopConfirmButton", "click ShopBuyButtonWings",
+			"click ShopConfirmButton", "click ShopHomeButton");
 
 		Restart();
 		Assert.Equal(22 - 5 - 10, GameData.player.playerScript.getMoney("Banana"));
