@@ -548,12 +548,9 @@ public class InterfaceScript : MonoBehaviour {
 				Data.muteAllSound = false;
 			}
 			Data.sfx = !Data.sfx;
-			Data.music = !Data.music;
 			Scripts.audioManager.MuteSFX(!Data.sfx);
 			Scripts.audioManager.MuteMusic(!Data.music);
-			if( Data.sfx ) {
-				// When sound effects end up on, the effects already playing are muted again here;
-				// music is flipped together with the effects flag.
+			if( !Data.sfx ) {
 				Scripts.audioManager.MuteSFX(true);
 			}
 			UserData.Save();
@@ -741,6 +738,8 @@ public class InterfaceScript : MonoBehaviour {
 			pLastPanel = "Results";
 		} else if ( menuPanel.activeSelf ){
 			pLastPanel = "Menu";
+		} else {
+			pLastPanel = string.Empty;
 		}
 		
 		confirmationPanel.SetActive(true);
@@ -751,8 +750,6 @@ public class InterfaceScript : MonoBehaviour {
 	
 	// Hides confirmation and shows correct panel again.
 	void HideConfirm() {
-		// A stale value from an earlier confirmation can reopen the wrong panel here, since
-		// pLastPanel is only overwritten when one of the three panels was active.
 		if( pLastPanel == "Pause" ) {
 			pausePanel.SetActive(true);
 		} else if (pLastPanel == "Results" ) {

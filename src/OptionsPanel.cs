@@ -63,7 +63,7 @@ public class OptionsPanel : MonoBehaviour
             }
             else
             {
-                this.toStartButton.SetActive(false);
+                this.toStartButton.SetActive(true);
             }
         }
     }

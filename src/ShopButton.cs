@@ -35,7 +35,7 @@ public class ShopButton
 		}
 		else
 		{
-			New = false;
+			New = true;
 		}
 		if (GameData.availableUpgrades.Contains(Setting))
 		{

@@ -876,7 +876,7 @@ public class ShopPanel : MonoBehaviour
         FruitIcon.gameObject.SetActive(true);
         FruitPrice.gameObject.SetActive(true);
         //not a hat? check currency first
-        if (aData.Cost[0] > 1)
+        if (aData.Cost[0] > 0)
         {
             // Only the first cost type appears in the balloon, even when CostType has more
             // entries.
@@ -885,8 +885,8 @@ public class ShopPanel : MonoBehaviour
         }
         else
         {
-            // A first cost of 1 or less is treated as free: the balloon is hidden and no currency
-            // is checked.
+            // A first cost of 0 is treated as free: the balloon is hidden and no currency is
+            // checked.
             FruitAnchor.SetActive(false);
             return true;
         }

@@ -54,31 +54,30 @@ public class TouchInputGetter : InputGetter {
                     break;
             }
 
-            // The flags persist across entries, so a handler can be added more than once. Repeat
-            // calls only write the same 1.0.
-            if (tSwipe)
-            {
-                EasyTouch.On_Swipe += On_Swipe;
-            }
-            if (tSimpleTap)
-            {
-                EasyTouch.On_SimpleTap += On_SimpleTap;
-            }
-            if (tLongTap)
-            {
-                EasyTouch.On_LongTap += On_LongTap;
-            }
-            if (tDoubleTap)
-            {
-                EasyTouch.On_DoubleTap += On_DoubleTap;
-            }
-            if (tTouchDown)
-            {
-                EasyTouch.On_TouchDown += On_TouchDown;
-            }
-
             pParameterValue.Add(pair.Key, 0f);
             pInputParameters.Add(pair.Key, pair.Value.s);
+        }
+
+        // Each handler is added once, for all the entries of its gesture.
+        if (tSwipe)
+        {
+            EasyTouch.On_Swipe += On_Swipe;
+        }
+        if (tSimpleTap)
+        {
+            EasyTouch.On_SimpleTap += On_SimpleTap;
+        }
+        if (tLongTap)
+        {
+            EasyTouch.On_LongTap += On_LongTap;
+        }
+        if (tDoubleTap)
+        {
+            EasyTouch.On_DoubleTap += On_DoubleTap;
+        }
+        if (tTouchDown)
+        {
+            EasyTouch.On_TouchDown += On_TouchDown;
         }
 
         // Snapshot of the keys, so handlers can write pParameterValue while looping without

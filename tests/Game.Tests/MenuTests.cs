@@ -75,6 +75,7 @@ public class MenuTests : GameTest
 
 		Run("click SFXToggleButton");
 		Assert.False(Data.sfx);
+		Assert.False(Data.music);
 		Assert.True(Logged("Audio: play Interface/Select (muted)"));
 		Assert.Equal("BtnSfxMuted", Sprite("SFXToggleButton"));
 
@@ -85,19 +86,20 @@ public class MenuTests : GameTest
 		Assert.True(Screen.fullScreen);
 		Assert.Equal("BtnWindowed", Sprite("FullScreenButton"));
 		Assert.Equal("Dash", Scripts.interfaceScript.interfaceLeftButtonText.GetComponent<UILabel>().text);
-		bool music = Data.music;
 
 		Restart();
 		Run("wait 1");
-		Assert.Equal(music, Data.music);
+		Assert.False(Data.music);
 		Assert.False(Data.sfx);
 		Assert.False(Data.highDetails);
 		Assert.True(GameData.switchControls);
 		Assert.Equal("BtnSfxMuted", Sprite("SFXToggleButton"));
 
-		Run("click SFXToggleButton");
+		Run("click SFXToggleButton", "click SFXToggleButton", "click SFXToggleButton");
 		Assert.True(Data.sfx);
 		Assert.Equal("Audio: play Interface/Select", Engine.Log.FindLast(line => line.StartsWith("Audio: play")));
+		// The effects still playing are heard again too.
+		Assert.False(Scripts.audioManager.GetSound("Select").mute);
 	}
 
 	[Fact]

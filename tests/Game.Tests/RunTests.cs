@@ -239,6 +239,7 @@ public class RunTests : GameTest
 		Run("wait 2", "click PauseButton");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Active("PausePanel"));
+		Assert.True(Active("ToStartButton"));
 		Assert.Equal(0.3f, Scripts.audioManager.GetSound("Jungle").volume);
 		float x = Rhino.position.x;
 		Run("wait 1");
