@@ -384,7 +384,7 @@ public class LevelManager : MonoBehaviour
 			if(lObject == null)
 			{
 				pBackgroundTile = 1;
-				lObject = Scripts.poolManager.GetObject(GameData.world + "_" + pBackground + "_Background_" + pBackgroundTile + "_Prefab", true);
+				lObject = Scripts.poolManager.GetObject(GameData.world + "_" + pBackground + "_Background_0" + pBackgroundTile + "_Prefab", true);
 			}
 			
 			lObject.transform.position = new Vector3((pTileMultiplier) * 50, 0, 0);	

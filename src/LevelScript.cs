@@ -270,9 +270,7 @@ public class LevelScript : MonoBehaviour
     {
         pBaboon.animation.Stop();
         pBaboon.animation.Play("Baboon" + aAnimation);
-        // CancelInvoke with no arguments drops every pending Invoke on this script, including the
-        // rhino idle loop, not only the pending baboon idle.
-        CancelInvoke();
+        CancelInvoke("SetNewBaboonAnimation");
         Invoke("SetNewBaboonAnimation", pBaboon.animation.GetClip("Baboon" + aAnimation).length);
     }
 
@@ -399,7 +397,7 @@ public class LevelScript : MonoBehaviour
         
         if(b != null)
         {
-            a.volume = 0;
+            if(a) a.volume = 0;
             b.volume = Data.Shared["Misc"].d["MusicPauseVolume"].f;
         }
         if(pSuperman)
@@ -408,7 +406,7 @@ public class LevelScript : MonoBehaviour
             
             if(b != null)
             {
-                a.volume = 0;
+                if(a) a.volume = 0;
                 b.volume = Data.Shared["Misc"].d["MusicVolume"].f;
             }
         }

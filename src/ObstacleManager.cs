@@ -724,9 +724,9 @@ public class ObstacleManager : MonoBehaviour {
 					}
 					else if(pRunSidekicks.Count < pRunSideKicks.Count){
 						if(pRunSidekicks.Contains(pRunSideKicks[aRandom2])){
-							// A repeat triggers another grant, and the repeat is still granted
-							// after it returns, so SetSideKick may be called twice.
+							// A repeat draws again instead, and that draw grants the sidekick.
 							GiveSecret("SideKick", false);
+							return;
 						}
 					}
 					pRunSidekicks.Add(pRunSideKicks[aRandom2]);
@@ -765,6 +765,7 @@ public class ObstacleManager : MonoBehaviour {
 					else if(pRunVehicles.Count < aAvailableVehicles.Count){
 						if(pRunVehicles.Contains(aAvailableVehicles[aRandom2])){
 							GiveSecret("Vehicles", false);
+							return;
 						}
 					}
 					pRunVehicles.Add(aAvailableVehicles[aRandom2]);

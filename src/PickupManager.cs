@@ -77,13 +77,13 @@ public class PickupManager : MonoBehaviour
 		// distance applies.
 		pTargetPosition                                         =   (pStarPieceCounter + 1) * 50;
 		
-		// Players who own fewer star pieces get the first spacing tier. SetFruitType uses
-		// thresholds of 1 and 4 instead of 2 and 5.
-		if(GameData.player.starPieces < 2)
+		// Players who own fewer star pieces get the first spacing tier, with the thresholds that
+		// SetFruitType uses.
+		if(GameData.player.starPieces < 1)
 		{
 			pStarpieceDistance                                  =   Data.Shared["Pickups"].d["StarPieceDistance1"].i;
 		}
-		else if(GameData.player.starPieces < 5)
+		else if(GameData.player.starPieces < 4)
 		{
 			pStarpieceDistance                                  =   Data.Shared["Pickups"].d["StarPieceDistance2"].i;
 		}
@@ -147,11 +147,6 @@ public class PickupManager : MonoBehaviour
 						GameData.player.playerScript.scorePickup(Data.Shared["Pickups"].d[m_Type].d["Type"].s, Data.Shared["Pickups"].d[m_Type].d["Score"].i, m_Type);
 						
 						DestroyPickup(m_Pickup, Data.Shared["Pickups"].d[m_Type].d["Particle"].s);
-
-						if(pActivePickUps.Count > 1)
-						{
-							l_I++;
-						}
 					}
 				}
 				
@@ -536,7 +531,7 @@ public class PickupManager : MonoBehaviour
 		// During a boost the counters are recalculated from the current segment so stars and
 		// power-ups continue past the skipped track. For example, a multiplier of 10 with a
 		// distance of 100 gives a counter of 5 and a target of 500.
-		if(GameData.player.playerScript.pBoostActive)
+		if(GameData.player.playerScript != null && GameData.player.playerScript.pBoostActive)
 		{
 			pStarPieceCounter                                       =   (pMultiplier * 50) / pStarpieceDistance;
 			pTargetPosition                                         =   pStarPieceCounter * pStarpieceDistance;
