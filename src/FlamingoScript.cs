@@ -281,6 +281,7 @@ public class FlamingoScript : GenericPlayerScript
 		Scripts.audioManager.StopSound("FlamingoGlide");
 		Loader.LoadParticle("Hit", transform);
 		Destroy(pWalkParticle);
+		Destroy(pFlamingoParticle);
 		Destroy(gameObject);
 		Destroy(pShadowModel);
 		pDestroyed = true;

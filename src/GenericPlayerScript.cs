@@ -788,12 +788,12 @@ public class GenericPlayerScript : MonoBehaviour {
 			bool vDeath = false;
 
 			//VERY IMPORTANT
-			if(SideKickSetting == string.Empty && 
-				SideKickSetting == "none"  &&
-				SideKickSetting == "None"  &&
-				pPowerup == string.Empty &&
-				pPowerup == "none" &&
-				pPowerup == "None"){
+			if((SideKickSetting == string.Empty || 
+				SideKickSetting == "none"  ||
+				SideKickSetting == "None")  &&
+				(pPowerup == string.Empty ||
+				pPowerup == "none" ||
+				pPowerup == "None")){
 				if(pState != STATE.DASH || pState != STATE.CHILD){
 					vDestory = false;
 
@@ -842,6 +842,7 @@ public class GenericPlayerScript : MonoBehaviour {
 				vHitNormal.normal.y <= -0.9f || vHitNormal.normal.y >= 0.9f){
 				float vTempZ = pPrevPosition.z;
 				pPrevPosition = new Vector3(pPrevPosition.x, pPrevPosition.y, vHitNormal.point.z);
+				vObjectDirection = pPrevPosition - vHitNormal.point;
 				vObjectDirection.Normalize();
 				
 				vHitTop = false;
@@ -1027,6 +1028,8 @@ public class GenericPlayerScript : MonoBehaviour {
 						vDeath = false;
 					}
 				}
+			}
+			if(vDeath){
 				
 				//FLURRY COUNTER
 				string vDistance = "Under" + (Mathf.CeilToInt((GameData.player.distance / 500.0f)) * 500);

@@ -144,7 +144,7 @@ public class JeepScript : GenericPlayerScript {
 		Quaternion OnGroundRotation = Quaternion.FromToRotation(Vector3.up, pLastRayHit.normal);
 		pShadowModel.transform.rotation = Quaternion.Slerp(pShadowModel.transform.rotation, OnGroundRotation ,Time.deltaTime * 10);
 
-		if(pLastRayHit.transform.gameObject.layer != GameData.levelLayer){
+		if(pLastRayHit.distance != -1f && pLastRayHit.transform.gameObject.layer != GameData.levelLayer){
 			pShadowModel.transform.eulerAngles = new Vector3(0,270,0);
 		}
 

@@ -542,6 +542,11 @@ public class PlayerScript : MonoBehaviour {
 	{
 		// Every transition sets the material back to NORMAL; only DASH sets BERSERK.
 		pMaterial = MaterialState.NORMAL;
+		// Leaving a dash early, as a jump does, undoes its Y freeze too.
+		if (pState == State.DASH)
+		{
+			rigidbody.constraints = pContraint;
+		}
 		switch(pNextState)
 		{
 			case State.IDLE:
@@ -693,8 +698,10 @@ public class PlayerScript : MonoBehaviour {
 		
 		// Loads the face prefab only to copy one mesh from it, then destroys the temporary object.
 		GameObject newHeadMesh = Loader.LoadChildObject("Shared", "Characters/RhinoPlayerFaces_Prefab", "RhinoFace" + aFace);
+		Mesh oldHeadMesh = pHeadTransform.gameObject.GetComponent<MeshFilter>().mesh;
 		pHeadTransform.gameObject.GetComponent<MeshFilter>().mesh = newHeadMesh.GetComponent<MeshFilter>().mesh;
 		Destroy(newHeadMesh);
+		Destroy(oldHeadMesh);
 	}
 	
 	public void scorePickup(string aType, int aScore)

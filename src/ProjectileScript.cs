@@ -44,7 +44,7 @@ public class ProjectileScript : MonoBehaviour {
         pParticle.transform.parent = gameObject.transform;
         pParticle.transform.localPosition = new Vector3();
         pParticle.transform.localRotation = new Quaternion();
-        pParticle.transform.localScale = new Vector3();
+        pParticle.transform.localScale = Vector3.one;
 
         pDistTravelled = 0f;
     }

@@ -293,11 +293,15 @@ public class RexScript : GenericPlayerScript {
                 pNextAnimation = "Jump";
                 pPlayer.setNewAnimation(pNextAnimation);
 
-                // Leaving the ground cancels the dash. The wave effect and attack sound stop, but
-                // the boosted speed stays until something calls UpdateSpeed.
+                // Leaving the ground cancels the dash. The wave effect and attack sound stop, and
+                // the speed drops back to the base MaxSpeed.
                 if (pDashEnabled)
                 {
                     pDashEnabled = false;
+                    pMaxSpeed = pPlayerData["MaxSpeed"].f;
+                    pRunSpeed = pMaxSpeed + GameData.vehicleSpeed;
+                    if (pRunSpeed > 35f)
+                        pRunSpeed = 35f;
                     pParticle.SetActive(false);
 					Scripts.audioManager.StopSound(pPlayerSetting + "Attack");
                 }
@@ -308,16 +312,17 @@ public class RexScript : GenericPlayerScript {
                 pPlayer.setNewAnimation(pNextAnimation);
 
 
-                // Multiplies the current pMaxSpeed, so entering CHILD twice without UpdateSpeed in
-                // between stacks the multiplier. With MaxSpeed 10 and ChargeMultiplier 1.5, the
-                // first dash gives 15 and a second one gives 22.5.
-                pMaxSpeed *= pDashMultiply;
+                // Multiplies the base MaxSpeed, so with MaxSpeed 10 and ChargeMultiplier 1.5 every
+                // dash gives 15.
+                pMaxSpeed = pPlayerData["MaxSpeed"].f * pDashMultiply;
 
                 pDashCounter = 1.6f;
                 pDashEnabled = true;
 
-                // Unlike UpdateSpeed, this path does not clamp pRunSpeed to 35.
+                // Clamped to 35, as UpdateSpeed does.
                 pRunSpeed = pMaxSpeed + GameData.vehicleSpeed;
+                if (pRunSpeed > 35f)
+                    pRunSpeed = 35f;
 
                 break;
             case STATE.DIE:
@@ -426,7 +431,7 @@ public class RexScript : GenericPlayerScript {
             { // << check if the collision is from the top
                 tIsTopCollision = true;
             }
-            else if(tContact.normal.y <= -0.7 && !tCanDestroy)
+            else if(tContact.normal.y <= -0.7)
             { //<< checks if the collision is from the bottom
                 return;
             }

@@ -85,6 +85,23 @@ public class RideTests : GameTest
 		Run("wait 3");
 		Assert.True(Player.alive);
 		Assert.True(X > tEnd + 10);
+		Assert.Null(GameObject.Find("ParticleFlamingoFeather_Prefab(Clone)"));
+	}
+
+	// A jump ends the rex's dash and its speed; the next dash is as fast as the first.
+	[Fact]
+	public void TheRexDashSpeedsUpUntilAJumpEndsIt() {
+		StartRun("\"SideKick\":\"Rex\"");
+		RexScript tRex = GameObject.Find("Rex_Prefab(Clone)").GetComponent<RexScript>();
+		float tRun = tRex.pRunSpeed;
+		RunTo(22);
+		Run("key right", "wait 0.1");
+		float tDash = tRex.pRunSpeed;
+		Assert.True(tDash > tRun);
+		Run("key up", "wait 0.1");
+		Assert.Equal(tRun, tRex.pRunSpeed);
+		Run("wait 0.8", "key right", "wait 0.1");
+		Assert.Equal(tDash, tRex.pRunSpeed);
 	}
 
 	// Over its own tile's water at 105, after jumping the start stone and the tile's cactus at 85.
@@ -119,7 +136,8 @@ public class RideTests : GameTest
 	public void AFlyingRideFiresThroughItsPatternsAndItsThousandMetresCountForTheMedal() {
 		StartRun("\"SideKick\":\"Dragon\"");
 		RunTo(45);
-		Run("key up", "hold right");
+		Run("key up", "hold right", "wait 0.3");
+		Assert.Equal(Vector3.one, GameObject.Find("DragonFireball").transform.GetChild(0).localScale);
 		RunWhile(() => X < 120);
 		Assert.Contains(Scripts.obstacleManager.getObstacleList(), o => o.name == "Shared_Object_BlockStoneA" && o.transform.position.y == 1f);
 		Assert.True(Logged("Audio: play Misc/Explosion"));
