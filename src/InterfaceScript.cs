@@ -550,9 +550,6 @@ public class InterfaceScript : MonoBehaviour {
 			Data.sfx = !Data.sfx;
 			Scripts.audioManager.MuteSFX(!Data.sfx);
 			Scripts.audioManager.MuteMusic(!Data.music);
-			if( !Data.sfx ) {
-				Scripts.audioManager.MuteSFX(true);
-			}
 			UserData.Save();
 			Scripts.audioManager.PlaySFX("Interface/Select",1f);
 			break;

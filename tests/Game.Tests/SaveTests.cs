@@ -8,8 +8,8 @@ public class SaveTests : GameTest
 	{
 		// Options and switched controls, the credits (which wipe nothing outside debug builds); then a run with fruit
 		// and a star piece picked up, which ends in a fall.
-		Start("PC", "wait 1", "click MusicToggleButton", "click SFXToggleButton", "click QualityToggleButton", "click InterfaceSwitchButton",
-			"click MenuCreditsButton", "click CreditsBackButton", "click MenuPlayButton", "wait 4");
+		Start("PC", "wait 1", "click MusicToggleButton", "click SFXToggleButton", "click QualityToggleButton",
+			"click InterfaceSwitchButton", "click MenuCreditsButton", "click CreditsBackButton", "click MenuPlayButton", "wait 4");
 		PlayerController player = GameData.player.playerScript;
 		player.scorePickup("Score", 22, "Banana");
 		player.scorePickup("StarPiece", 5, "StarPiece");
