@@ -251,8 +251,6 @@ public class PlayerScript : MonoBehaviour {
 				
 				pNextState = State.WALK;
 				SwitchState();
-				// Undoes the Y freeze that SwitchState sets when it enters DASH.
-				rigidbody.constraints = pContraint;
 			}
 			break;
 			
